@@ -1,0 +1,392 @@
+using System;
+using System.Text;
+using System.Data;
+using OBMEVAN.Data.DBUtility;
+using System.Data.OleDb;
+using OBMEVAN.Data.Model;
+using OBMEVAN.Data.IDAL;
+namespace OBMEVAN.Data.OleDbDAL
+{
+	/// <summary>
+	/// 数据访问类:AccWiegandfmtDal
+	/// </summary>
+	public class AccWiegandfmtDal:IAccWiegandfmt
+	{
+		#region BasicMethod
+		public AccWiegandfmtDal()
+		{}
+		#region  ExtensionMethod
+	
+		/// <summary>
+		/// 得到最大ID
+		/// </summary>
+		public int GetMaxId()
+		{
+            return DbHelperOleDb.GetMaxID("id", "acc_wiegandfmt");
+		}
+		#endregion  ExtensionMethod
+
+		/// <summary>
+		/// 是否存在该记录
+		/// </summary>
+		public bool Exists(int id)
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("select count(1) from acc_wiegandfmt");
+			strSql.Append(" where id=@p_id");
+			OleDbParameter[] parameters = {
+					new OleDbParameter("@p_id", OleDbType.Integer,4)			};
+			parameters[0].Value = id;
+
+			return DbHelperOleDb.Exists(strSql.ToString(),parameters);
+		}
+        /// <summary>
+        /// 用于相同韦根格式是否存在,格式命名不可相同，根据韦根格式去查询
+        /// </summary>
+        public bool Exists(string wiegand_name)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("select count(1) from acc_wiegandfmt");
+            strSql.Append(" where wiegand_name=@p_wiegand_name");
+            OleDbParameter[] parameters = {
+					new OleDbParameter("@p_wiegand_name", OleDbType.VarChar,50)			};
+            parameters[0].Value = wiegand_name;
+
+            return DbHelperOleDb.Exists(strSql.ToString(), parameters);
+        }
+
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		public int Add(OBMEVAN.Data.Model.AccWiegandfmt model)
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("insert into acc_wiegandfmt(");
+			strSql.Append("change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,wiegand_name,wiegand_count,odd_start,odd_count,even_start,even_count,cid_start,cid_count,comp_start,comp_count,siteCode,siteCode_start,siteCode_count)");
+			strSql.Append(" values (");
+			strSql.Append("@p_change_operator,@p_change_time,@p_create_operator,@p_create_time,@p_delete_operator,@p_delete_time,@p_status,@p_wiegand_name,@p_wiegand_count,@p_odd_start,@p_odd_count,@p_even_start,@p_even_count,@p_cid_start,@p_cid_count,@p_comp_start,@p_comp_count,@p_siteCode,@p_siteCode_start,@p_siteCode_count)");
+			OleDbParameter[] parameters = {
+					new OleDbParameter("@p_change_operator", OleDbType.VarChar,50),
+					new OleDbParameter("@p_change_time", OleDbType.Date),
+					new OleDbParameter("@p_create_operator", OleDbType.VarChar,50),
+					new OleDbParameter("@p_create_time", OleDbType.Date),
+					new OleDbParameter("@p_delete_operator", OleDbType.VarChar,50),
+					new OleDbParameter("@p_delete_time", OleDbType.Date),
+					new OleDbParameter("@p_status", OleDbType.Integer,4),
+					new OleDbParameter("@p_wiegand_name", OleDbType.VarChar,50),
+					new OleDbParameter("@p_wiegand_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_odd_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_odd_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_even_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_even_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_cid_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_cid_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_comp_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_comp_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_siteCode", OleDbType.Integer,4),
+					new OleDbParameter("@p_siteCode_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_siteCode_count", OleDbType.Integer,4)};
+			parameters[0].Value = model.change_operator;
+			parameters[1].Value = model.change_time;
+			parameters[2].Value = model.create_operator;
+			parameters[3].Value = model.create_time;
+			parameters[4].Value = model.delete_operator;
+			parameters[5].Value = model.delete_time;
+			parameters[6].Value = model.status;
+			parameters[7].Value = model.wiegand_name;
+			parameters[8].Value = model.wiegand_count;
+			parameters[9].Value = model.odd_start;
+			parameters[10].Value = model.odd_count;
+			parameters[11].Value = model.even_start;
+			parameters[12].Value = model.even_count;
+			parameters[13].Value = model.cid_start;
+			parameters[14].Value = model.cid_count;
+			parameters[15].Value = model.comp_start;
+			parameters[16].Value = model.comp_count;
+			parameters[17].Value = model.siteCode;
+			parameters[18].Value = model.siteCode_start;
+			parameters[19].Value = model.siteCode_count;
+
+			return DbHelperOleDb.ExecuteSql(strSql.ToString(),parameters);
+		}
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		public bool Update(OBMEVAN.Data.Model.AccWiegandfmt model)
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("update acc_wiegandfmt set ");
+			strSql.Append("change_operator=@p_change_operator,");
+			strSql.Append("change_time=@p_change_time,");
+			strSql.Append("create_operator=@p_create_operator,");
+			strSql.Append("create_time=@p_create_time,");
+			strSql.Append("delete_operator=@p_delete_operator,");
+			strSql.Append("delete_time=@p_delete_time,");
+			strSql.Append("status=@p_status,");
+			strSql.Append("wiegand_name=@p_wiegand_name,");
+			strSql.Append("wiegand_count=@p_wiegand_count,");
+			strSql.Append("odd_start=@p_odd_start,");
+			strSql.Append("odd_count=@p_odd_count,");
+			strSql.Append("even_start=@p_even_start,");
+			strSql.Append("even_count=@p_even_count,");
+			strSql.Append("cid_start=@p_cid_start,");
+			strSql.Append("cid_count=@p_cid_count,");
+			strSql.Append("comp_start=@p_comp_start,");
+			strSql.Append("comp_count=@p_comp_count,");
+			strSql.Append("siteCode=@p_siteCode,");
+			strSql.Append("siteCode_start=@p_siteCode_start,");
+			strSql.Append("siteCode_count=@p_siteCode_count");
+			strSql.Append(" where id=@p_id");
+			OleDbParameter[] parameters = {
+					new OleDbParameter("@p_change_operator", OleDbType.VarChar,50),
+					new OleDbParameter("@p_change_time", OleDbType.Date),
+					new OleDbParameter("@p_create_operator", OleDbType.VarChar,50),
+					new OleDbParameter("@p_create_time", OleDbType.Date),
+					new OleDbParameter("@p_delete_operator", OleDbType.VarChar,50),
+					new OleDbParameter("@p_delete_time", OleDbType.Date),
+					new OleDbParameter("@p_status", OleDbType.Integer,4),
+					new OleDbParameter("@p_wiegand_name", OleDbType.VarChar,50),
+					new OleDbParameter("@p_wiegand_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_odd_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_odd_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_even_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_even_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_cid_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_cid_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_comp_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_comp_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_siteCode", OleDbType.Integer,4),
+					new OleDbParameter("@p_siteCode_start", OleDbType.Integer,4),
+					new OleDbParameter("@p_siteCode_count", OleDbType.Integer,4),
+					new OleDbParameter("@p_id", OleDbType.Integer,4)};
+			parameters[0].Value = model.change_operator;
+			parameters[1].Value = model.change_time;
+			parameters[2].Value = model.create_operator;
+			parameters[3].Value = model.create_time;
+			parameters[4].Value = model.delete_operator;
+			parameters[5].Value = model.delete_time;
+			parameters[6].Value = model.status;
+			parameters[7].Value = model.wiegand_name;
+			parameters[8].Value = model.wiegand_count;
+			parameters[9].Value = model.odd_start;
+			parameters[10].Value = model.odd_count;
+			parameters[11].Value = model.even_start;
+			parameters[12].Value = model.even_count;
+			parameters[13].Value = model.cid_start;
+			parameters[14].Value = model.cid_count;
+			parameters[15].Value = model.comp_start;
+			parameters[16].Value = model.comp_count;
+			parameters[17].Value = model.siteCode;
+			parameters[18].Value = model.siteCode_start;
+			parameters[19].Value = model.siteCode_count;
+			parameters[20].Value = model.id;
+
+			int rows=DbHelperOleDb.ExecuteSql(strSql.ToString(),parameters);
+			if (rows > 0)
+			{
+				return true;
+			}
+			else
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public bool Delete(int id)
+		{
+			
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("delete from acc_wiegandfmt ");
+			strSql.Append(" where id=@p_id");
+			OleDbParameter[] parameters = {
+					new OleDbParameter("@p_id", OleDbType.Integer,4)			};
+			parameters[0].Value = id;
+
+			int rows=DbHelperOleDb.ExecuteSql(strSql.ToString(),parameters);
+			if (rows > 0)
+			{
+				return true;
+			}
+			else
+			{
+				return false;
+			}
+		}
+		/// <summary>
+		/// 批量删除数据
+		/// </summary>
+		public bool DeleteList(string idlist )
+		{
+			StringBuilder ids=new StringBuilder();
+			foreach (string item in (idlist ?? "").Split(','))
+			{
+				int value;
+				if (int.TryParse(item.Trim().Trim('\''), out value))
+				{
+					if (ids.Length > 0) ids.Append(",");
+					ids.Append(value);
+				}
+			}
+			if (ids.Length == 0)
+			{
+				return false;
+			}
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("delete from acc_wiegandfmt ");
+			strSql.Append(" where id in ("+ids.ToString() + ")  ");
+			int rows=DbHelperOleDb.ExecuteSql(strSql.ToString());
+			if (rows > 0)
+			{
+				return true;
+			}
+			else
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		public OBMEVAN.Data.Model.AccWiegandfmt DataConvert(DataRow dr)
+		{
+			OBMEVAN.Data.Model.AccWiegandfmt model=new OBMEVAN.Data.Model.AccWiegandfmt();
+			 if (dr["id"] != null && dr["id"].ToString() != "")
+			    {
+				model.id=int.Parse(dr["id"].ToString());
+			}
+			 if (dr["change_operator"] != null && dr["change_operator"].ToString() != "")
+			    {
+				model.change_operator=dr["change_operator"].ToString();
+			}
+			 if (dr["change_time"] != null && dr["change_time"].ToString() != "")
+			    {
+				model.change_time=DateTime.Parse(dr["change_time"].ToString());
+			}
+			 if (dr["create_operator"] != null && dr["create_operator"].ToString() != "")
+			    {
+				model.create_operator=dr["create_operator"].ToString();
+			}
+			 if (dr["create_time"] != null && dr["create_time"].ToString() != "")
+			    {
+				model.create_time=DateTime.Parse(dr["create_time"].ToString());
+			}
+			 if (dr["delete_operator"] != null && dr["delete_operator"].ToString() != "")
+			    {
+				model.delete_operator=dr["delete_operator"].ToString();
+			}
+			 if (dr["delete_time"] != null && dr["delete_time"].ToString() != "")
+			    {
+				model.delete_time=DateTime.Parse(dr["delete_time"].ToString());
+			}
+			 if (dr["status"] != null && dr["status"].ToString() != "")
+			    {
+				model.status=int.Parse(dr["status"].ToString());
+			}
+			 if (dr["wiegand_name"] != null && dr["wiegand_name"].ToString() != "")
+			    {
+				model.wiegand_name=dr["wiegand_name"].ToString();
+			}
+			 if (dr["wiegand_count"] != null && dr["wiegand_count"].ToString() != "")
+			    {
+				model.wiegand_count=int.Parse(dr["wiegand_count"].ToString());
+			}
+			 if (dr["odd_start"] != null && dr["odd_start"].ToString() != "")
+			    {
+				model.odd_start=int.Parse(dr["odd_start"].ToString());
+			}
+			 if (dr["odd_count"] != null && dr["odd_count"].ToString() != "")
+			    {
+				model.odd_count=int.Parse(dr["odd_count"].ToString());
+			}
+			 if (dr["even_start"] != null && dr["even_start"].ToString() != "")
+			    {
+				model.even_start=int.Parse(dr["even_start"].ToString());
+			}
+			 if (dr["even_count"] != null && dr["even_count"].ToString() != "")
+			    {
+				model.even_count=int.Parse(dr["even_count"].ToString());
+			}
+			 if (dr["cid_start"] != null && dr["cid_start"].ToString() != "")
+			    {
+				model.cid_start=int.Parse(dr["cid_start"].ToString());
+			}
+			 if (dr["cid_count"] != null && dr["cid_count"].ToString() != "")
+			    {
+				model.cid_count=int.Parse(dr["cid_count"].ToString());
+			}
+			 if (dr["comp_start"] != null && dr["comp_start"].ToString() != "")
+			    {
+				model.comp_start=int.Parse(dr["comp_start"].ToString());
+			}
+			 if (dr["comp_count"] != null && dr["comp_count"].ToString() != "")
+			    {
+				model.comp_count=int.Parse(dr["comp_count"].ToString());
+			}
+			 if (dr["siteCode"] != null && dr["siteCode"].ToString() != "")
+			    {
+				model.siteCode=int.Parse(dr["siteCode"].ToString());
+			}
+			 if (dr["siteCode_start"] != null && dr["siteCode_start"].ToString() != "")
+			    {
+				model.siteCode_start=int.Parse(dr["siteCode_start"].ToString());
+			}
+			 if (dr["siteCode_count"] != null && dr["siteCode_count"].ToString() != "")
+			    {
+				model.siteCode_count=int.Parse(dr["siteCode_count"].ToString());
+			}
+			return model;
+		}
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		public OBMEVAN.Data.Model.AccWiegandfmt GetModel(int id)
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("select  ");
+			strSql.Append(" id,change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,wiegand_name,wiegand_count,odd_start,odd_count,even_start,even_count,cid_start,cid_count,comp_start,comp_count,siteCode,siteCode_start,siteCode_count ");
+			strSql.Append(" from acc_wiegandfmt ");
+			strSql.Append(" where id="+id.ToString());
+			DataSet ds= DbHelperOleDb.Query(strSql.ToString());
+			if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+			{
+				return DataConvert(ds.Tables[0].Rows[0]);
+			}
+			else
+			{
+				return null;
+			}
+		}
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		public DataSet GetList(string strWhere)
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("select id,change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,wiegand_name,wiegand_count,odd_start,odd_count,even_start,even_count,cid_start,cid_count,comp_start,comp_count,siteCode,siteCode_start,siteCode_count ");
+			strSql.Append(" FROM acc_wiegandfmt ");
+			if(strWhere.Trim()!="")
+			{
+				strSql.Append(" where "+strWhere);
+			}
+			return DbHelperOleDb.Query(strSql.ToString());
+		}
+
+		#endregion  BasicMethod
+
+		#region  ExtensionMethod
+		/// <summary>
+		/// 删除表里全部数据
+		/// </summary>
+		public void InitTable()
+		{
+			StringBuilder strSql=new StringBuilder();
+			strSql.Append("delete from acc_wiegandfmt");
+			DbHelperOleDb.ExecuteSql(strSql.ToString());
+		}
+		#endregion  ExtensionMethod
+	}
+}
