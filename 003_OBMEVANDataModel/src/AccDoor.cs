@@ -348,7 +348,7 @@ namespace OBMEVAN.Data.Model
             // Type 15 is excluded here, so it always reaches its own format even if door_no
             // exceeds door_count.
             if (this.door_no > dev.door_count
-                && dev.device_type != 15)// v660
+                && dev.DeviceType != 15)// v660
             {
                 // The extension format uses door_no as a suffix and sends lock_active_id and
                 // opendoor_type raw, without the default time zone mapping used below.
@@ -365,7 +365,7 @@ namespace OBMEVAN.Data.Model
 
             StringBuilder sbTemp;
             StringBuilder builder;
-            if (dev.device_type == 15) //转换格式
+            if (dev.DeviceType == 15) //转换格式
             {
                 // Each record is "ID\tDevID\tName\tValue" terminated by '#', and the trailing '#'
                 // is kept in the returned string.

@@ -159,7 +159,7 @@ namespace OBMEVAN.Data.Model
             StringBuilder strCmd = new StringBuilder();
             // Device type 15 also needs InDevID and OutDevID, both fixed at 1, and they come
             // before the other fields.
-            if (dev.device_type == 15)
+            if (dev.DeviceType == 15)
             {
                 strCmd.Append(string.Format("{0}={1}\t", "InDevID", 1));
                 strCmd.Append(string.Format("{0}={1}\t", "OutDevID", 1));

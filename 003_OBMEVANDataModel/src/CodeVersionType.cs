@@ -1,0 +1,10 @@
+namespace OBMEVAN.Data.Model
+{
+    /// <summary>
+    /// 程序版本类型
+    /// </summary>
+    public enum CodeVersionType
+    {
+        Main = 0
+    }
+}
