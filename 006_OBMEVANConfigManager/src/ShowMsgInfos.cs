@@ -383,8 +383,8 @@ namespace OBMEVAN.ConfigManager
                 m_dic.Add("CheckAndUpdateDB", "检查 & 更新数据库...");
                 // These keys come from the enum member names, so renaming a CalendarType member
                 // changes the key and leaves the old entry in the language file unused.
-                m_dic.Add(UserControls.CalendarType.ZH_CN.ToString(), "阳历");
-                m_dic.Add(UserControls.CalendarType.Persia.ToString(), "伊朗历");
+                m_dic.Add(UserControls.CalendarType.Type_EN.ToString(), "阳历");
+                m_dic.Add(UserControls.CalendarType.Type_IR.ToString(), "伊朗历");
                 m_dic.Add("SSelectDoor", "请先选择门");
 
                 m_dic.Add("NoFingerVeinDevice", "未检测到指纹静脉读取器！");

@@ -15,6 +15,8 @@ using System.Drawing.Imaging;
 using UserControls;
 using DevExpress.XtraWizard;
 using DevComponents.DotNetBar;
+using ButtonX = DevComponents.DotNetBar.ButtonX;
+using DataGridViewX = DevComponents.DotNetBar.Controls.DataGridViewX;
 using DevExpress.XtraGrid;
 using DevExpress.XtraNavBar;
 using LorriNo;

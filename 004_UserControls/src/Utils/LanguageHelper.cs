@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using OBMEVAN.ConfigManager;
 
 namespace Utils
 {

@@ -1,0 +1,54 @@
+/*
+ * Stand-in for Windows' user32.dll (the window manager), which cannot be had under Mono on Linux.
+ * FormBase and FormSkinBase call these functions; this library keeps the window styles set on
+ * each handle and answers the rest harmlessly. OBMEVAN.dll.config maps user32.dll to it.
+ */
+#include <stdint.h>
+
+#define MAX_WINDOWS 256
+
+struct window_longs { intptr_t hwnd; int index; int value; };
+
+static struct window_longs longs[MAX_WINDOWS];
+static int used;
+
+static struct window_longs *find(intptr_t hwnd, int index, int create)
+{
+    for (int i = 0; i < used; i++)
+        if (longs[i].hwnd == hwnd && longs[i].index == index)
+            return &longs[i];
+    if (!create)
+        return 0;
+    /* When the table is full the oldest entry is reused. */
+    struct window_longs *w = &longs[used < MAX_WINDOWS ? used++ : 0];
+    w->hwnd = hwnd; w->index = index; w->value = 0;
+    return w;
+}
+
+int GetWindowLong(intptr_t hwnd, int index)
+{
+    struct window_longs *w = find(hwnd, index, 0);
+    return w ? w->value : 0;
+}
+
+intptr_t SetWindowLong(intptr_t hwnd, int index, int value)
+{
+    struct window_longs *w = find(hwnd, index, 1);
+    int old = w->value;
+    w->value = value;
+    return old;
+}
+
+int ReleaseCapture(void) { return 1; }
+
+int SendMessage(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { return 0; }
+
+intptr_t GetWindowDC(intptr_t hwnd) { return 0; }
+
+int ReleaseDC(intptr_t hwnd, intptr_t hdc) { return 1; }
+
+/* The names that CharSet.Auto may look up. */
+int GetWindowLongA(intptr_t h, int i) { return GetWindowLong(h, i); }
+int GetWindowLongW(intptr_t h, int i) { return GetWindowLong(h, i); }
+intptr_t SetWindowLongA(intptr_t h, int i, int v) { return SetWindowLong(h, i, v); }
+intptr_t SetWindowLongW(intptr_t h, int i, int v) { return SetWindowLong(h, i, v); }
