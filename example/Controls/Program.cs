@@ -24,9 +24,10 @@ namespace ControlsExample
 
         public DemoForm()
         {
-            Name = "DemoForm";
+            Name = "MainForm";
             Text = "OBMEVAN controls";
             ClientSize = new Size(384, 272);
+            FormBorderStyle = FormBorderStyle.None;
             ShowCustomSizeBorder = true;
             cmbChoice.Items.AddRange(new object[] { "Door 1", "Door 2" });
             cmbChoice.SelectedIndex = 0;
