@@ -34,9 +34,9 @@ namespace OBMEVAN.Data.DBUtility
             {
                 switch (AppSite.Instance.DataType)
                 {
-                    case DataType.OLEDB:
+                    case DataType.Access:
                         return DbHelperOleDb.connectionString;
-                    case DataType.MSSQL:
+                    case DataType.SqlServer:
                         // Only Server is checked, so if parsing leaves Server empty, the parse
                         // runs again on every read.
                         if (string.IsNullOrEmpty(Server))

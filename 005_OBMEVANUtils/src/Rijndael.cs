@@ -1,0 +1,24 @@
+using System;
+
+namespace OBMEVAN.Utils
+{
+    /// <summary>
+    /// 解密 AppSite.Xml 中加密保存的连接字符串.
+    /// The key is not part of this program's sources, so this class decrypts nothing: Decrypt
+    /// refuses every value.
+    /// </summary>
+    public class Rijndael
+    {
+        private static readonly Rijndael instance = new Rijndael();
+
+        public static Rijndael Instatnce
+        {
+            get { return instance; }
+        }
+
+        public string Decrypt(string cipherText)
+        {
+            throw new NotSupportedException("The key for the encrypted connection string is not available.");
+        }
+    }
+}
