@@ -113,6 +113,8 @@ namespace OBMEVAN.Data.OleDbDAL
                     this.Application.AddService(typeof(OBMEVAN.Data.IDAL.ICustomReport), ICustomReportDal);
                     OBMEVAN.Data.IDAL.IReportField IReportFieldDal = new ReportFieldDAL();
                     this.Application.AddService(typeof(OBMEVAN.Data.IDAL.IReportField), IReportFieldDal);
+                    this.Application.AddService(typeof(OBMEVAN.Data.IDAL.IAlarmLog), new AlarmLogDal());
+                    this.Application.AddService(typeof(OBMEVAN.Data.IDAL.IReaderProperty), new ReaderPropertyDal());
                 }
             }
         }
