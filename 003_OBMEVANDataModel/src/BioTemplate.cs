@@ -20,7 +20,7 @@ namespace OBMEVAN.Data.Model
         public int DataFormat { get; set; }
         public int TemplateNO { get; set; }
         public int TemplateNOIndex { get; set; }
-        public int nOldType { get; set; }
+        public int? nOldType { get; set; }
         public string TemplateData { get; set; }
     }
 }

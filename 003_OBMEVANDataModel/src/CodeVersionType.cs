@@ -5,6 +5,7 @@ namespace OBMEVAN.Data.Model
     /// </summary>
     public enum CodeVersionType
     {
-        Main = 0
+        Main = 0,
+        En_Normal = 1
     }
 }

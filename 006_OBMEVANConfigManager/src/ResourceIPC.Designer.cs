@@ -1,4 +1,4 @@
-namespace Model
+namespace OBMEVAN.ConfigManager
 {
     using System.Drawing;
     using System.Resources;
@@ -16,7 +16,7 @@ namespace Model
             {
                 if (resourceMan == null)
                 {
-                    resourceMan = new ResourceManager("Model.ResourceIPC", typeof(ResourceIPC).Assembly);
+                    resourceMan = new ResourceManager("OBMEVAN.ConfigManager.ResourceIPC", typeof(ResourceIPC).Assembly);
                 }
                 return resourceMan;
             }

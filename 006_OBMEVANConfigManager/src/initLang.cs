@@ -20,7 +20,6 @@ using DataGridViewX = DevComponents.DotNetBar.Controls.DataGridViewX;
 using DevExpress.XtraGrid;
 using DevExpress.XtraNavBar;
 using LorriNo;
-using Model;
 using System.Data;
 
 namespace OBMEVAN.ConfigManager

@@ -17,7 +17,7 @@ namespace OBMEVAN.MachinesManager
     {
         private SDKType _SDKType;
         /// <summary>
-        /// The default SDK type selects DevServer; only STDSDK selects STDDevServer.
+        /// The default SDK type selects DevServer; only StandaloneSDK selects STDDevServer.
         /// </summary>
         public MachinesManagerPlug(SDKType sdkType = SDKType.ZKSDK)
         {
@@ -37,7 +37,7 @@ namespace OBMEVAN.MachinesManager
                 if (this.Application.GetService(typeof(IDeviceServer)) == null)
                 {
                     IDeviceServer server;
-                    if (_SDKType == SDKType.STDSDK)
+                    if (_SDKType == SDKType.StandaloneSDK)
                     {
                         server = new STDDevServer();
                     }

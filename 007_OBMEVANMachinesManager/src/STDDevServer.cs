@@ -17,7 +17,7 @@ namespace OBMEVAN.MachinesManager
     /// CloseDoor, NormalOpenDoor, STD_GetAllTransaction, the finger vein calls, GetRTLogs,
     /// GetSDKVersion and the enroll events.
     /// </summary>
-    public class STDDevServer : Data.IDAL.PullSDK.IDeviceServer
+    public class STDDevServer : OBMEVAN.Data.IDAL.PullSDK.IDeviceServer
     {
         /// <summary>
         /// 通讯对象
@@ -33,7 +33,7 @@ namespace OBMEVAN.MachinesManager
         /// Replaces any earlier connection object with a new one for dev. It returns false, and
         /// keeps the old object, when dev is null.
         /// </summary>
-        public bool InitDevice(Data.Model.Machines dev)
+        public bool InitDevice(OBMEVAN.Data.Model.Machines dev)
         {
             if (dev != null)
             {
@@ -68,7 +68,7 @@ namespace OBMEVAN.MachinesManager
             }
         }
 
-        public Data.Model.Machines DevInfo
+        public OBMEVAN.Data.Model.Machines DevInfo
         {
             get
             {
@@ -87,7 +87,7 @@ namespace OBMEVAN.MachinesManager
         /// Swaps the device model that the connection object reports. A null machine is ignored, so
         /// the previous model stays.
         /// </summary>
-        public void UpdateDevInfo(Data.Model.Machines machine)
+        public void UpdateDevInfo(OBMEVAN.Data.Model.Machines machine)
         {
             if (machine != null)
             {
@@ -164,7 +164,7 @@ namespace OBMEVAN.MachinesManager
             }
         }
 
-        public int OpenDoor(Data.Model.PullSDK.DoorType doorType, int time)
+        public int OpenDoor(OBMEVAN.Data.Model.PullSDK.DoorType doorType, int time)
         {
             return STD_OpenDoor((int)doorType, time);
         }
@@ -199,7 +199,7 @@ namespace OBMEVAN.MachinesManager
             ret = STD_Comm.Unlock(seconds);
             return ret;
         }
-        public int OpenDoor(Data.Model.PullSDK.DoorType doorType)// 255是一直开，0是关门
+        public int OpenDoor(OBMEVAN.Data.Model.PullSDK.DoorType doorType)// 255是一直开，0是关门
         {
             int ret = 0;
             int wiegandIO = 0;
@@ -227,7 +227,7 @@ namespace OBMEVAN.MachinesManager
         }
 
 
-        public int CloseDoor(Data.Model.PullSDK.DoorType doorType)// 0是关门
+        public int CloseDoor(OBMEVAN.Data.Model.PullSDK.DoorType doorType)// 0是关门
         {
             int ret = 0;
             int wiegandIO = 0;
@@ -240,7 +240,7 @@ namespace OBMEVAN.MachinesManager
         /// A true state sends -100 to Unlock, and a false state sends 2. These are the only two
         /// values this method ever passes.
         /// </summary>
-        public int NormalOpenDoor(Data.Model.PullSDK.DoorType doorType, bool state)
+        public int NormalOpenDoor(OBMEVAN.Data.Model.PullSDK.DoorType doorType, bool state)
         {
             int ret = 0;
             int seconds = 0;
@@ -400,7 +400,7 @@ namespace OBMEVAN.MachinesManager
         /// that field at its ObjDeviceParam default and does not stop the sequence. The return
         /// value is the result of the last read only (WGCardWithSiteCode), not of the whole run.
         /// </summary>
-        public int STD_GetDeviceParam(Data.Model.Machines Model)
+        public int STD_GetDeviceParam(OBMEVAN.Data.Model.Machines Model)
         {
             bool TFTMachine;
             int ret = 0;
@@ -985,7 +985,7 @@ namespace OBMEVAN.MachinesManager
         /// Writes the settings in a fixed order and stops at the first failure. Settings written
         /// before that failure stay applied on the device.
         /// </summary>
-        public int STD_SetDeviceParam(Data.Model.Machines Model)
+        public int STD_SetDeviceParam(OBMEVAN.Data.Model.Machines Model)
         {
             int ret = 0;
             if (STD_Comm == null) return ErrNotInitialized;
@@ -1109,7 +1109,7 @@ namespace OBMEVAN.MachinesManager
         /// Reads the single door's settings. A failed or non-numeric read leaves that field at its
         /// ObjDoorInfo default. Only the last read's result is returned.
         /// </summary>
-        public int STD_GetDoorParam(Data.Model.AccDoor objDoorParam)
+        public int STD_GetDoorParam(OBMEVAN.Data.Model.AccDoor objDoorParam)
         {
             int ret = 0;
             if (STD_Comm == null)
@@ -1179,7 +1179,7 @@ namespace OBMEVAN.MachinesManager
         /// <summary>
         /// Does nothing and returns 0 when the device has no lock function (LockFunOn &lt; 1).
         /// </summary>
-        public int STD_SetDoorParam(Data.Model.AccDoor objDoorParam, int DefaultTimeZoneId)
+        public int STD_SetDoorParam(OBMEVAN.Data.Model.AccDoor objDoorParam, int DefaultTimeZoneId)
         {
             int ret = 0;
             if (STD_Comm == null) return ErrNotInitialized;
@@ -1586,7 +1586,7 @@ namespace OBMEVAN.MachinesManager
             }
             // When IsECardTong is 1, the device password comes from MVerifyPass instead of
             // PassWord.
-            if (Data.Model.AccCommon.IsECardTong == 1)
+            if (OBMEVAN.Data.Model.AccCommon.IsECardTong == 1)
             {
                 objUser.Password = userInfo.MVerifyPass;
             }
@@ -1779,7 +1779,7 @@ namespace OBMEVAN.MachinesManager
             return objTemplate;
         }
 
-        public int STD_GetUserFpTemplate(int Pin, int FingerId, out Data.Model.Template Template)
+        public int STD_GetUserFpTemplate(int Pin, int FingerId, out OBMEVAN.Data.Model.Template Template)
         {
             int ret = 0;
             int errCode = 0;
@@ -1854,7 +1854,7 @@ namespace OBMEVAN.MachinesManager
         /// </summary>
         /// <param name="lstTemplate"></param>
         /// <returns></returns>
-        public int STD_SetUserFPTemplate(List<Data.Model.Template> lstTemplate)
+        public int STD_SetUserFPTemplate(List<OBMEVAN.Data.Model.Template> lstTemplate)
         {
             // An empty or null list returns 0 without calling the device, so the caller carries on
             // as if the upload had succeeded.
@@ -1869,7 +1869,7 @@ namespace OBMEVAN.MachinesManager
             return ret;
         }
 
-        public int STD_DeleteUserFPTemplate(List<Data.Model.Template> lstTemplate)
+        public int STD_DeleteUserFPTemplate(List<OBMEVAN.Data.Model.Template> lstTemplate)
         {
             int ret = 0;
             if (STD_Comm == null) return ErrNotInitialized;
@@ -1913,7 +1913,7 @@ namespace OBMEVAN.MachinesManager
         /// </summary>
         /// <param name="lstTemplate"></param>
         /// <returns></returns>
-        public int STD_SetUserFaceTemplate(List<Data.Model.FaceTemp> lstTemplate)
+        public int STD_SetUserFaceTemplate(List<OBMEVAN.Data.Model.FaceTemp> lstTemplate)
         {
             // Face templates are sorted by Pin, and every run with the same Pin is merged into one
             // record by MergeDBFace. An entry with FaceId 50 is never merged and is sent on its
@@ -1976,7 +1976,7 @@ namespace OBMEVAN.MachinesManager
         /// <param name="lstTemplate"></param>
         /// <param name="pinList"></param>
         /// <returns></returns>
-        public int STD_SetUserFaceTemplate(List<Data.Model.FaceTemp> lstTemplate, out List<string> pinList)
+        public int STD_SetUserFaceTemplate(List<OBMEVAN.Data.Model.FaceTemp> lstTemplate, out List<string> pinList)
         {
             // This follows the same grouping as the overload above, with one ordering difference.
             // Here the FaceId 50 entry is added before the pending run is flushed, so pins
@@ -2034,7 +2034,7 @@ namespace OBMEVAN.MachinesManager
         /// Only the identifying fields are copied. The template bytes are not needed to delete an
         /// entry.
         /// </summary>
-        public int STD_DeleteUserFaceTemplate(List<Data.Model.FaceTemp> lstFaceTemplate)
+        public int STD_DeleteUserFaceTemplate(List<OBMEVAN.Data.Model.FaceTemp> lstFaceTemplate)
         {
             int ret = 0;
             if (STD_Comm == null) return ErrNotInitialized;
@@ -2473,7 +2473,7 @@ namespace OBMEVAN.MachinesManager
         /// RTEvent is the outward event for monitoring. OnRTEvent is private and is set only while
         /// monitoring is active, so the device handlers test it before they raise anything.
         /// </summary>
-        public event Data.Model.PullSDK.DeviceRTEventHandler RTEvent;
+        public event OBMEVAN.Data.Model.PullSDK.DeviceRTEventHandler RTEvent;
 
         public bool Std_IsRTEventNull
         {
@@ -2483,7 +2483,7 @@ namespace OBMEVAN.MachinesManager
             }
         }
 
-        public event Data.Model.PullSDK.DeviceRTEventHandler SwippingCard;
+        public event OBMEVAN.Data.Model.PullSDK.DeviceRTEventHandler SwippingCard;
 
 
         public bool IsMonitoringSwippingCard()
@@ -2491,13 +2491,13 @@ namespace OBMEVAN.MachinesManager
             return this.SwippingCard != null;
         }
 
-        private event Data.Model.PullSDK.DeviceRTEventHandler OnRTEvent;
+        private event OBMEVAN.Data.Model.PullSDK.DeviceRTEventHandler OnRTEvent;
 
         /// <summary>
         /// Asks the device to push pending events through the handlers below. Logs are never
         /// returned here; only the result code is given in errorNo.
         /// </summary>
-        public List<Data.Model.PullSDK.ObjRTLogInfo> GetRTLogs(ref int errorNo)
+        public List<OBMEVAN.Data.Model.PullSDK.ObjRTLogInfo> GetRTLogs(ref int errorNo)
         {
             int ret = STD_Comm.RaiseRTEvent();
             errorNo = ret;
@@ -2528,7 +2528,7 @@ namespace OBMEVAN.MachinesManager
                     errCode = STD_Comm.RegEvent(STDDevComm.RegRTEventCode.AllEvent);
                     if (errCode >= 0)
                     {
-                        this.OnRTEvent += new Data.Model.PullSDK.DeviceRTEventHandler(this.STDDevServer_OnRTEvent);
+                        this.OnRTEvent += new OBMEVAN.Data.Model.PullSDK.DeviceRTEventHandler(this.STDDevServer_OnRTEvent);
                         lstRTLogs = new List<ObjRTLogInfo>();
                         _bolMonitoring = true;
                     }
@@ -2541,7 +2541,7 @@ namespace OBMEVAN.MachinesManager
         /// Forwards to RTEvent under the same lock that start and stop use. RTEvent must have a
         /// subscriber whenever monitoring is on.
         /// </summary>
-        private void STDDevServer_OnRTEvent(Data.Model.Machines sender, Data.Model.PullSDK.ObjRTLogInfo RTLog)
+        private void STDDevServer_OnRTEvent(OBMEVAN.Data.Model.Machines sender, OBMEVAN.Data.Model.PullSDK.ObjRTLogInfo RTLog)
         {
             lock (this)
             {
@@ -2563,7 +2563,7 @@ namespace OBMEVAN.MachinesManager
                     if (this.OnRTEvent != null)
                     {
                         STD_Comm.Disconnect();
-                        this.OnRTEvent -= new Data.Model.PullSDK.DeviceRTEventHandler(this.STDDevServer_OnRTEvent);
+                        this.OnRTEvent -= new OBMEVAN.Data.Model.PullSDK.DeviceRTEventHandler(this.STDDevServer_OnRTEvent);
                     }
                     _bolMonitoring = false;
                     lstRTLogs = null;
@@ -2658,23 +2658,23 @@ namespace OBMEVAN.MachinesManager
             {
                 case 1:
                     RTLog.DoorStatus = "2";
-                    RTLog.EType = Data.Model.PullSDK.EventType.DoorOpen;
+                    RTLog.EType = OBMEVAN.Data.Model.PullSDK.EventType.DoorOpen;
                     break;
                 case 4:
                     RTLog.DoorStatus = "2";
-                    RTLog.EType = Data.Model.PullSDK.EventType.DoorClose;
+                    RTLog.EType = OBMEVAN.Data.Model.PullSDK.EventType.DoorClose;
                     break;
                 case 5:
                     RTLog.DoorStatus = "1";
-                    RTLog.EType = Data.Model.PullSDK.EventType.DoorCauseAlarm;
+                    RTLog.EType = OBMEVAN.Data.Model.PullSDK.EventType.DoorCauseAlarm;
                     break;
                 case 53:
                     RTLog.DoorStatus = "2";
-                    RTLog.EType = Data.Model.PullSDK.EventType.SwitchButtonOpen;
+                    RTLog.EType = OBMEVAN.Data.Model.PullSDK.EventType.SwitchButtonOpen;
                     break;
                 default:
                     RTLog.DoorStatus = "";
-                    RTLog.EType = Data.Model.PullSDK.EventType.Unknown;
+                    RTLog.EType = OBMEVAN.Data.Model.PullSDK.EventType.Unknown;
                     break;
             }
             RTLog.InOutStatus = "2";
@@ -2961,7 +2961,7 @@ namespace OBMEVAN.MachinesManager
         /// These event accessors attach directly to STD_Comm. InitDevice must run first, and
         /// handlers are lost when InitDevice replaces the connection object.
         /// </summary>
-        public event Data.Model.PullSDK.STD_FingerFeature FingerFeature
+        public event OBMEVAN.Data.Model.PullSDK.STD_FingerFeature FingerFeature
         {
             add
             {

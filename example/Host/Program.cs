@@ -7,6 +7,7 @@ using OBMEVAN.ConfigManager;
 using OBMEVAN.Data.DBUtility;
 using OBMEVAN.Data.OleDbDAL;
 using OBMEVAN.Framework;
+using OBMEVAN.MachinesManager;
 
 namespace OBMEVAN.Host
 {
@@ -49,9 +50,10 @@ namespace OBMEVAN.Host
         /// <summary>
         /// Starts the program's data layer: the Access database beside the program (created from
         /// the schema when missing), the data access plug-in, and, when AppSite's data setting is
-        /// SqlServer, the SQL Server access-monitor log.
+        /// SqlServer, the SQL Server access-monitor log; then the device plug-in, for door
+        /// controllers or, when standalone is set, for standalone terminals.
         /// </summary>
-        public static HostApplication Start()
+        public static HostApplication Start(bool standalone = false)
         {
             var app = new HostApplication { ConnectionString = DbHelperOleDb.connectionString };
             string dbFile = "", password = "";
@@ -72,6 +74,8 @@ namespace OBMEVAN.Host
                 app.RemoveService(typeof(Data.IDAL.IAccMonitorLog));
                 app.AddService(typeof(Data.IDAL.IAccMonitorLog), new Data.SqlDbDAL.AccMonitorLogDal());
             }
+
+            new MachinesManagerPlug(standalone ? Data.Model.SDKType.StandaloneSDK : Data.Model.SDKType.ZKSDK) { Application = app }.Load();
             return app;
         }
 
@@ -91,9 +95,10 @@ namespace OBMEVAN.Host
             }
         }
 
-        public static void Main()
+        /// <summary>--standalone: the device plug-in serves standalone terminals.</summary>
+        public static void Main(string[] args)
         {
-            HostApplication app = Start();
+            HostApplication app = Start(args.Contains("--standalone"));
             Console.WriteLine("Database: " + app.ConnectionString);
             foreach (Type service in app.Services)
             {

@@ -39,7 +39,7 @@ namespace OBMEVAN.Tests
             Assert.True(File.Exists(AccessFile));
             Assert.IsType<OBMEVAN.Data.OleDbDAL.UserInfoDal>(app.GetService(typeof(IUserInfo)));
             Assert.IsType<OBMEVAN.Data.OleDbDAL.AlarmLogDal>(app.GetService(typeof(IAlarmLog)));
-            Assert.Equal(47, app.Services.Length);
+            Assert.Equal(47, app.Services.Count(s => s.Namespace == "OBMEVAN.Data.IDAL"));
             Assert.True(DbHelperOleDb.ExistsTable("USERINFO"));
         }
 

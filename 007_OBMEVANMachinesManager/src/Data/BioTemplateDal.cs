@@ -12,7 +12,7 @@ using OBMEVAN.Data.IDAL;
 
 namespace OBMEVAN.MachinesManager.Data
 {
-    public class BioTemplateDal : BaseServer, IBioTemplate
+    public class BioTemplateDal : BaseServer, OBMEVAN.Data.IDAL.PullSDK.IBioTemplate
     {
         /// <summary>
         /// Returned for null or empty input and whenever a device call throws, so callers cannot
@@ -122,10 +122,10 @@ namespace OBMEVAN.MachinesManager.Data
             // also reads templatev10.
             switch (bioType)
             {
-                case BioTemplateType.BIOMETRIC_FINGER:
+                case BioTemplateType.Finger:
                     tableName = Tables.templatev10;
                     break;
-                case BioTemplateType.BIOMETRIC_FACE:
+                case BioTemplateType.Face:
                     break;
             }
             // Rows come back untyped; entries that are not ObjBioTemplate are dropped below.

@@ -1,0 +1,458 @@
+/*
+ * Stand-in for the door controller and its library plcommpro.dll, which cannot be had here.
+ * DevServer (007) calls these functions through DllImport; OBMEVAN.dll.config maps plcommpro.dll
+ * to this library. Each connection is one device kept in memory: its data tables and parameters
+ * hold what was written, and nothing else. Data goes in as "Col=v\tCol=v\r\n" records and comes
+ * out as "col,col\r\nv,v\r\n"; parameters go in as "Name=v,Name=v" and come out the same way.
+ * Writing the event table (transaction) or operating a door adds a line to the real-time log.
+ * No network is used: connecting needs no device, and searching finds the open connections.
+ */
+#include <ctype.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+#include <time.h>
+
+#define MAX_DEVICES 64
+
+typedef struct { int n, cap; char **keys, **vals; } kvlist;
+typedef struct { char name[32]; int n, cap; kvlist *rows; } table;
+typedef struct { char name[256]; char *data; int size; } file;
+typedef struct {
+    int used;
+    char address[64];
+    kvlist params;
+    table tables[16];
+    int ntables;
+    char *rtlog;
+    file files[16];
+    int nfiles;
+} device;
+
+static device devices[MAX_DEVICES];
+static int last_error;
+
+/* The tables a controller has. */
+static const char *known_tables[] = {
+    "user", "userauthorize", "templatev10", "fvtemplate", "ssrface7", "firstcard", "holiday",
+    "inoutfun", "multimcard", "timezone", "transaction", "doorparameters", "readerproperty",
+    "biotemplate", 0
+};
+
+static int fail(int code) { last_error = code; return code; }
+
+static char *dupn(const char *s, size_t n)
+{
+    char *r = malloc(n + 1);
+    memcpy(r, s, n);
+    r[n] = 0;
+    return r;
+}
+
+static const char *bare(const char *name) { return name[0] == '~' ? name + 1 : name; }
+
+static int kv_find(kvlist *l, const char *key)
+{
+    for (int i = 0; i < l->n; i++)
+        if (strcasecmp(bare(l->keys[i]), bare(key)) == 0)
+            return i;
+    return -1;
+}
+
+static void kv_set(kvlist *l, const char *key, size_t klen, const char *val, size_t vlen)
+{
+    char *k = dupn(key, klen);
+    int i = kv_find(l, k);
+    if (i >= 0) {
+        free(k);
+        free(l->vals[i]);
+        l->vals[i] = dupn(val, vlen);
+        return;
+    }
+    if (l->n == l->cap) {
+        l->cap = l->cap ? l->cap * 2 : 8;
+        l->keys = realloc(l->keys, l->cap * sizeof(char *));
+        l->vals = realloc(l->vals, l->cap * sizeof(char *));
+    }
+    l->keys[l->n] = k;
+    l->vals[l->n++] = dupn(val, vlen);
+}
+
+static const char *kv_get(kvlist *l, const char *key)
+{
+    int i = kv_find(l, key);
+    return i >= 0 ? l->vals[i] : 0;
+}
+
+static void kv_free(kvlist *l)
+{
+    for (int i = 0; i < l->n; i++) { free(l->keys[i]); free(l->vals[i]); }
+    free(l->keys); free(l->vals);
+    memset(l, 0, sizeof *l);
+}
+
+/* Parses "K=V<sep>K=V" into l; a value runs to the next separator, '=' included. */
+static void kv_parse(kvlist *l, const char *s, size_t len, const char *seps)
+{
+    size_t i = 0;
+    while (i < len) {
+        size_t end = i;
+        while (end < len && !strchr(seps, s[end])) end++;
+        const char *eq = memchr(s + i, '=', end - i);
+        if (eq) kv_set(l, s + i, eq - (s + i), eq + 1, s + end - eq - 1);
+        i = end + 1;
+    }
+}
+
+static device *dev(intptr_t h)
+{
+    if (h < 1 || h > MAX_DEVICES || !devices[h - 1].used) return 0;
+    return &devices[h - 1];
+}
+
+static table *find_table(device *d, const char *name)
+{
+    int k;
+    for (k = 0; known_tables[k]; k++)
+        if (strcasecmp(known_tables[k], name) == 0) break;
+    if (!known_tables[k]) return 0;
+    for (int i = 0; i < d->ntables; i++)
+        if (strcasecmp(d->tables[i].name, name) == 0) return &d->tables[i];
+    table *t = &d->tables[d->ntables++];
+    snprintf(t->name, sizeof t->name, "%s", known_tables[k]);
+    return t;
+}
+
+/* A row matches a filter when the filter is empty or any of its "K=V\tK=V" lines all match. */
+static int matches(kvlist *row, const char *filter)
+{
+    if (!filter || !*filter) return 1;
+    const char *p = filter;
+    while (*p) {
+        size_t len = strcspn(p, "\r\n");
+        if (len) {
+            kvlist cond = {0};
+            kv_parse(&cond, p, len, "\t,");
+            int ok = cond.n > 0;
+            for (int i = 0; ok && i < cond.n; i++) {
+                const char *v = kv_get(row, cond.keys[i]);
+                ok = v && strcmp(v, cond.vals[i]) == 0;
+            }
+            kv_free(&cond);
+            if (ok) return 1;
+        }
+        p += len;
+        while (*p == '\r' || *p == '\n') p++;
+    }
+    return 0;
+}
+
+static void rtlog_add(device *d, const char *line)
+{
+    size_t old = d->rtlog ? strlen(d->rtlog) : 0;
+    d->rtlog = realloc(d->rtlog, old + strlen(line) + 1);
+    strcpy(d->rtlog + old, line);
+}
+
+static void now(char *buf, size_t size)
+{
+    time_t t = time(0);
+    strftime(buf, size, "%Y-%m-%d %H:%M:%S", localtime(&t));
+}
+
+/* "protocol=TCP,ipaddress=127.0.0.1,port=4370,timeout=2000,passwd=" */
+intptr_t Connect(const char *parameters)
+{
+    for (int i = 0; i < MAX_DEVICES; i++) {
+        if (!devices[i].used) {
+            memset(&devices[i], 0, sizeof devices[i]);
+            devices[i].used = 1;
+            kvlist p = {0};
+            kv_parse(&p, parameters, strlen(parameters), ",");
+            const char *ip = kv_get(&p, "ipaddress");
+            snprintf(devices[i].address, sizeof devices[i].address, "%s", ip ? ip : "");
+            kv_free(&p);
+            return i + 1;
+        }
+    }
+    return fail(-1), 0;
+}
+
+void Disconnect(intptr_t h)
+{
+    device *d = dev(h);
+    if (!d) return;
+    kv_free(&d->params);
+    for (int i = 0; i < d->ntables; i++) {
+        for (int r = 0; r < d->tables[i].n; r++) kv_free(&d->tables[i].rows[r]);
+        free(d->tables[i].rows);
+    }
+    for (int i = 0; i < d->nfiles; i++) free(d->files[i].data);
+    free(d->rtlog);
+    memset(d, 0, sizeof *d);
+}
+
+int PullLastError(void) { return last_error; }
+
+int SetDeviceParam(intptr_t h, const char *items)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    kv_parse(&d->params, items, strlen(items), ",\t\r\n");
+    return 0;
+}
+
+/* names: "~Name,Name"; answers "Name=v,Name=v" for the parameters that were set. */
+int GetDeviceParam(intptr_t h, char *buffer, int size, const char *names)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    size_t used = 0;
+    const char *p = names;
+    while (*p) {
+        size_t len = strcspn(p, ",");
+        char *name = dupn(p, len);
+        const char *v = kv_get(&d->params, name);
+        if (v) {
+            int n = snprintf(buffer + used, size - used, "%s%s=%s", used ? "," : "", name, v);
+            if (n < 0 || used + n + 1 > (size_t)size) { free(name); return fail(-3); }
+            used += n;
+        }
+        free(name);
+        p += len;
+        if (*p == ',') p++;
+    }
+    if (used < (size_t)size) buffer[used] = 0;
+    return 0;
+}
+
+/* operation 1: output (p1 door or auxiliary, p2 1 = lock 2 = auxiliary, p3 seconds, 0 closes);
+ * 2: cancel alarm; 3: restart; 4: normally open on (p1 = 1) or off. */
+int ControlDevice(intptr_t h, int operation, int p1, int p2, int p3, int p4, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    char line[128], t[32];
+    switch (operation) {
+    case 1:
+        if (p2 == 1) {
+            now(t, sizeof t);
+            snprintf(line, sizeof line, "%s,0,,%d,%d,2,0\r\n", t, p1, p3 ? 200 : 201);
+            rtlog_add(d, line);
+        }
+        return 0;
+    case 2: case 3: case 4:
+        return 0;
+    default:
+        return fail(-13);
+    }
+}
+
+int SetDeviceData(intptr_t h, const char *tableName, const char *data, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    table *t = find_table(d, tableName);
+    if (!t) return fail(-100);
+    const char *p = data;
+    while (*p) {
+        size_t len = strcspn(p, "\r\n");
+        if (len) {
+            if (t->n == t->cap) {
+                t->cap = t->cap ? t->cap * 2 : 16;
+                t->rows = realloc(t->rows, t->cap * sizeof(kvlist));
+            }
+            kvlist *row = &t->rows[t->n++];
+            memset(row, 0, sizeof *row);
+            kv_parse(row, p, len, "\t");
+            if (strcasecmp(t->name, "transaction") == 0) {
+                char line[512];
+                const char *f[] = { "Time_second", "Pin", "Cardno", "DoorID", "EventType", "InOutState", "Verified" };
+                size_t n = 0;
+                for (int i = 0; i < 7; i++) {
+                    const char *v = kv_get(row, f[i]);
+                    n += snprintf(line + n, sizeof line - n, "%s%s", i ? "," : "", v ? v : "");
+                }
+                snprintf(line + n, sizeof line - n, "\r\n");
+                rtlog_add(d, line);
+            }
+        }
+        p += len;
+        while (*p == '\r' || *p == '\n') p++;
+    }
+    return 0;
+}
+
+static int append(char *buffer, int size, size_t *used, const char *s)
+{
+    size_t len = strlen(s);
+    if (*used + len + 1 > (size_t)size) return -1;
+    memcpy(buffer + *used, s, len);
+    *used += len;
+    buffer[*used] = 0;
+    return 0;
+}
+
+/* fields: "*" or "Col\tCol"; answers "col,col\r\nv,v\r\n" and the number of rows. */
+int GetDeviceData(intptr_t h, char *buffer, int size, const char *tableName, const char *fields, const char *filter, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    table *t = find_table(d, tableName);
+    if (!t) return fail(-100);
+    kvlist cols = {0};
+    if (!fields || !*fields || strcmp(fields, "*") == 0) {
+        for (int r = 0; r < t->n; r++)
+            for (int i = 0; i < t->rows[r].n; i++)
+                kv_set(&cols, t->rows[r].keys[i], strlen(t->rows[r].keys[i]), "", 0);
+    } else {
+        const char *p = fields;
+        while (*p) {
+            size_t len = strcspn(p, "\t,");
+            if (len) kv_set(&cols, p, len, "", 0);
+            p += len;
+            if (*p) p++;
+        }
+    }
+    size_t used = 0;
+    int rows = 0, err = 0;
+    for (int i = 0; i < cols.n && !err; i++)
+        err = append(buffer, size, &used, i ? "," : "") || append(buffer, size, &used, cols.keys[i]);
+    err = err || append(buffer, size, &used, "\r\n");
+    for (int r = 0; r < t->n && !err; r++) {
+        if (!matches(&t->rows[r], filter)) continue;
+        for (int i = 0; i < cols.n && !err; i++) {
+            const char *v = kv_get(&t->rows[r], cols.keys[i]);
+            err = append(buffer, size, &used, i ? "," : "") || append(buffer, size, &used, v ? v : "");
+        }
+        err = err || append(buffer, size, &used, "\r\n");
+        rows++;
+    }
+    kv_free(&cols);
+    return err ? fail(-3) : rows;
+}
+
+int GetDeviceDataCount(intptr_t h, const char *tableName, const char *filter, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    table *t = find_table(d, tableName);
+    if (!t) return fail(-100);
+    int count = 0;
+    for (int r = 0; r < t->n; r++)
+        count += matches(&t->rows[r], filter);
+    return count;
+}
+
+/* data: "K=V\tK=V\r\n..." rows to delete; empty deletes every row. */
+int DeleteDeviceData(intptr_t h, const char *tableName, const char *data, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    table *t = find_table(d, tableName);
+    if (!t) return fail(-100);
+    int kept = 0;
+    for (int r = 0; r < t->n; r++) {
+        if (matches(&t->rows[r], data)) kv_free(&t->rows[r]);
+        else t->rows[kept++] = t->rows[r];
+    }
+    t->n = kept;
+    return 0;
+}
+
+/* Real-time log lines "time,pin,cardno,door,event,inout,verify\r\n", each given once. */
+int GetRTLog(intptr_t h, char *buffer, int size)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    int lines = 0;
+    size_t used = 0;
+    buffer[0] = 0;
+    if (d->rtlog) {
+        if (append(buffer, size, &used, d->rtlog)) return fail(-3);
+        for (const char *p = d->rtlog; *p; p++) lines += *p == '\n';
+        free(d->rtlog);
+        d->rtlog = 0;
+    }
+    return lines;
+}
+
+/* Lists the open devices, "MAC=..,IP=..,NetMask=..,GATEIPAddress=..,SN=..,Device=..,Ver=..\r\n";
+ * the buffer must hold 64 KiB. */
+int SearchDevice(const char *commType, const char *address, char *buffer)
+{
+    int found = 0;
+    size_t used = 0;
+    buffer[0] = 0;
+    for (int i = 0; i < MAX_DEVICES; i++) {
+        device *d = &devices[i];
+        if (!d->used) continue;
+        const char *ip = kv_get(&d->params, "IPAddress");
+        char line[512];
+        snprintf(line, sizeof line, "MAC=%s,IP=%s,NetMask=%s,GATEIPAddress=%s,SN=%s,Device=%s,Ver=%s\r\n",
+                 kv_get(&d->params, "MAC") ? kv_get(&d->params, "MAC") : "", ip ? ip : d->address,
+                 kv_get(&d->params, "NetMask") ? kv_get(&d->params, "NetMask") : "",
+                 kv_get(&d->params, "GATEIPAddress") ? kv_get(&d->params, "GATEIPAddress") : "",
+                 kv_get(&d->params, "SerialNumber") ? kv_get(&d->params, "SerialNumber") : "",
+                 kv_get(&d->params, "DeviceName") ? kv_get(&d->params, "DeviceName") : "",
+                 kv_get(&d->params, "FirmVer") ? kv_get(&d->params, "FirmVer") : "");
+        if (append(buffer, 64 * 1024, &used, line)) return fail(-3);
+        found++;
+    }
+    return found;
+}
+
+/* buffer: "MAC=..,Name=v,..": sets the parameters of the device whose MAC it names. */
+int ModifyIPAddress(const char *commType, const char *address, const char *buffer)
+{
+    kvlist items = {0};
+    kv_parse(&items, buffer, strlen(buffer), ",");
+    const char *mac = kv_get(&items, "MAC");
+    int result = fail(-1);
+    for (int i = 0; mac && i < MAX_DEVICES; i++) {
+        device *d = &devices[i];
+        const char *m = d->used ? kv_get(&d->params, "MAC") : 0;
+        if (m && strcasecmp(m, mac) == 0) {
+            for (int k = 0; k < items.n; k++)
+                kv_set(&d->params, items.keys[k], strlen(items.keys[k]), items.vals[k], strlen(items.vals[k]));
+            result = 0;
+        }
+    }
+    kv_free(&items);
+    return result;
+}
+
+int SetDeviceFileData(intptr_t h, const char *fileName, const char *buffer, int size, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    file *f = 0;
+    for (int i = 0; i < d->nfiles; i++)
+        if (strcmp(d->files[i].name, fileName) == 0) f = &d->files[i];
+    if (!f) {
+        if (d->nfiles == 16) return fail(-18);
+        f = &d->files[d->nfiles++];
+        snprintf(f->name, sizeof f->name, "%s", fileName);
+    }
+    free(f->data);
+    f->data = dupn(buffer, size);
+    f->size = size;
+    return 0;
+}
+
+int GetDeviceFileData(intptr_t h, char *buffer, int *size, const char *fileName, const char *options)
+{
+    device *d = dev(h);
+    if (!d) return fail(-1);
+    for (int i = 0; i < d->nfiles; i++) {
+        if (strcmp(d->files[i].name, fileName) == 0) {
+            if (d->files[i].size > *size) return fail(-3);
+            memcpy(buffer, d->files[i].data, d->files[i].size);
+            *size = d->files[i].size;
+            return 0;
+        }
+    }
+    return fail(-17);
+}
