@@ -27,6 +27,14 @@ namespace OBMEVAN.Tests
             return Program.Start();
         }
 
+        internal static HostApplication StartStandalone()
+        {
+            DbHelperOleDb.connectionString = DbHelperOleDb.GenerateConnectionString(AccessFile, "pwd");
+            File.Delete(AccessFile);
+            AppSite.Instance.DataType = DataType.Access;
+            return Program.Start(true);
+        }
+
         static T Service<T>(HostApplication app) => (T)app.GetService(typeof(T));
 
         static UserInfo User(string badge, string card = "") =>
