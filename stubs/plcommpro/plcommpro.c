@@ -456,3 +456,136 @@ int GetDeviceFileData(intptr_t h, char *buffer, int *size, const char *fileName,
     }
     return fail(-17);
 }
+
+/*
+ * USB-disk table files (*.u). The row description is the table's line of tabledesc.u,
+ * "table=...,Field=KIND,Field=KIND,...", where KIND starts with CHR (text) or NUM (integer).
+ * This stand-in's own binary layout: a u16 padding length P and P zero bytes (room for the
+ * column line when the file is decoded in place), then one record after another: a byte holding
+ * the number of fields, then each field in description order as a u16 length and its bytes.
+ */
+typedef struct { int n; char *names[64]; int num[64]; } description;
+
+static int parse_description(const char *prostruct, description *d)
+{
+    const char *p = strchr(prostruct, ',');
+    d->n = 0;
+    while (p && *p) {
+        p++;
+        size_t len = strcspn(p, ",\r\n");
+        const char *eq = memchr(p, '=', len);
+        if (eq && d->n < 64) {
+            d->names[d->n] = dupn(p, eq - p);
+            d->num[d->n] = strncasecmp(eq + 1, "NUM", 3) == 0;
+            d->n++;
+        }
+        p += len;
+        if (*p != ',') break;
+    }
+    return d->n;
+}
+
+static void free_description(description *d)
+{
+    for (int i = 0; i < d->n; i++) free(d->names[i]);
+}
+
+static size_t header_length(description *d)
+{
+    size_t h = 2;
+    for (int i = 0; i < d->n; i++) h += strlen(d->names[i]) + (i ? 1 : 0);
+    return h;
+}
+
+/* Decodes Datalen bytes of a table file in place into "col,col\r\nv,v\r\n"; answers the number of rows. */
+int BufferToProtocolData(const char *prostruct, char *buffer, int datalen)
+{
+    description d;
+    if (!parse_description(prostruct, &d)) return fail(-100);
+    char *in = dupn(buffer, datalen);
+    int rows = 0, err = 0;
+    size_t pos = 2, used = 0, cap = (size_t)datalen * 3;
+    if (datalen < 2) err = -105;
+    else pos += (unsigned char)in[0] | (unsigned char)in[1] << 8;
+    for (int i = 0; i < d.n && !err; i++) {
+        size_t len = strlen(d.names[i]);
+        if (used + len + 3 > cap) err = -3;
+        else {
+            if (i) buffer[used++] = ',';
+            memcpy(buffer + used, d.names[i], len);
+            used += len;
+        }
+    }
+    if (!err) { buffer[used++] = '\r'; buffer[used++] = '\n'; }
+    while (!err && pos < (size_t)datalen) {
+        if ((unsigned char)in[pos++] != d.n) { err = -105; break; }
+        for (int i = 0; i < d.n && !err; i++) {
+            if (pos + 2 > (size_t)datalen) { err = -105; break; }
+            size_t len = (unsigned char)in[pos] | (unsigned char)in[pos + 1] << 8;
+            pos += 2;
+            if (pos + len > (size_t)datalen) { err = -105; break; }
+            if (used + len + 2 > cap) { err = -3; break; }
+            memcpy(buffer + used, in + pos, len);
+            used += len;
+            pos += len;
+            buffer[used++] = i + 1 == d.n ? '\r' : ',';
+            if (i + 1 == d.n) buffer[used++] = '\n';
+        }
+        rows++;
+    }
+    if (!err && used < cap) buffer[used] = 0;
+    free(in);
+    free_description(&d);
+    return err ? fail(err) : rows;
+}
+
+static size_t utf8_chars(const char *s)
+{
+    size_t n = 0;
+    for (; *s; s++) n += ((unsigned char)*s & 0xC0) != 0x80;
+    return n;
+}
+
+/* Encodes "Col=v\tCol=v\r\n" records into a table file; answers the number of bytes written. The
+ * buffer holds as many bytes as Datas has characters. */
+int ProtocolDataToBuffer(char *buffer, const char *datas, const char *prostruct, const char *tableName)
+{
+    description d;
+    if (!parse_description(prostruct, &d)) return fail(-100);
+    size_t cap = utf8_chars(datas), padding = (header_length(&d) + 2) / 3, used = 2 + padding;
+    int err = used > cap ? -3 : 0;
+    if (!err) {
+        buffer[0] = padding & 0xFF;
+        buffer[1] = padding >> 8;
+        memset(buffer + 2, 0, padding);
+    }
+    const char *p = datas;
+    while (*p && !err) {
+        size_t len = strcspn(p, "\r\n");
+        if (len) {
+            kvlist rec = {0};
+            kv_parse(&rec, p, len, "\t");
+            if (used + 1 > cap) err = -3;
+            else buffer[used++] = (char)d.n;
+            for (int i = 0; i < d.n && !err; i++) {
+                const char *v = kv_get(&rec, d.names[i]);
+                size_t vlen = v ? strlen(v) : 0;
+                if (d.num[i] && vlen) {
+                    char *end;
+                    strtol(v, &end, 10);
+                    if (*end) { err = -11; break; }
+                }
+                if (used + 2 + vlen > cap || vlen > 0xFFFF) { err = -3; break; }
+                buffer[used++] = vlen & 0xFF;
+                buffer[used++] = vlen >> 8;
+                memcpy(buffer + used, v, vlen);
+                used += vlen;
+            }
+            kv_free(&rec);
+        }
+        p += len;
+        while (*p == '\r' || *p == '\n') p++;
+    }
+    free_description(&d);
+    return err ? fail(err) : (int)used;
+}
