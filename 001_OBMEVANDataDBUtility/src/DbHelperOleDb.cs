@@ -563,12 +563,12 @@ namespace OBMEVAN.Data.DBUtility
 
                                 object obj = cmd.ExecuteScalar();
                                 bool isHave = false;
-                                if (obj == null && obj == DBNull.Value)
+                                if (obj == null || obj == DBNull.Value)
                                 {
                                     isHave = false;
                                 }
-                                // Convert.ToInt32 treats a null scalar as 0.
-                                isHave = Convert.ToInt32(obj) > 0;
+                                else
+                                    isHave = Convert.ToInt32(obj) > 0;
 
                                 if (item.EffentNextType == EffentNextType.WhenHaveContine && !isHave)
                                 {

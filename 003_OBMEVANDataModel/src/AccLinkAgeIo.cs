@@ -265,10 +265,8 @@ namespace OBMEVAN.Data.Model
                             model.out_address = tmp4;
                             break;
 
-                        // The parser reads Reserved into delay_time, while OutTime is never
-                        // parsed. On a round trip, delay_time only changes when Reserved holds an
-                        // integer.
-                        case "reserved":
+                        // OutTime carries delay_time, as ToPullCmdString writes it.
+                        case "outtime":
                             int tmp5;
                             flag = int.TryParse(arr[1], out tmp5);
                             if (flag)

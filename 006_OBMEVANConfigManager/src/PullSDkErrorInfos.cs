@@ -368,7 +368,7 @@ namespace OBMEVAN.ConfigManager
             }
             // Unknown codes append the number to the fallback text. For example, -5000 gives that
             // text followed by "-5000".
-            return ShowMsgInfos.GetInfo("UnknownError", "未知错误") + id.ToString();
+            return ShowMsgInfos.GetInfo("SUnknownError", "未知错误") + id.ToString();
         }
     }
 }

@@ -218,7 +218,7 @@ namespace OBMEVAN.MachinesManager
         }
 
         /// <summary>
-        /// 数据统计: 用户数、指纹数、人脸数、操作日志数、有指纹的用户数
+        /// 数据统计: 用户数、指纹数、人脸数、操作日志数、有指纹的用户数; 容量 (终端的 MaxFingerCount、MaxUserCount)
         /// </summary>
         public int GetDeviceStatus(MachineDataStatusCode code, out int value)
         {
@@ -240,6 +240,12 @@ namespace OBMEVAN.MachinesManager
                     break;
                 case MachineDataStatusCode.UserFPCnt:
                     value = terminal.Rows(FingerPrints).Select(r => r["Pin"]).Distinct().Count();
+                    break;
+                case MachineDataStatusCode.FPCapacity:
+                    value = IntOption("MaxFingerCount", 0);
+                    break;
+                case MachineDataStatusCode.UserCapacity:
+                    value = IntOption("MaxUserCount", 0);
                     break;
                 default:
                     return ErrNotFound;

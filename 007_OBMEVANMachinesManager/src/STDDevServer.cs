@@ -489,7 +489,7 @@ namespace OBMEVAN.MachinesManager
                 objDeviceParam.DeviceName = optValue;
             }
             if (isPrint) LogServer.WriteLog("获取设备名称：" + objDeviceParam.DeviceName + "|" + optValue + "|" + ret.ToString(), true);
-            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.UserFPCnt, out value);
+            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.FPCapacity, out value);
             if (ret >= errCode)
             {
                 objDeviceParam.MaxUserFingerCount = value;
@@ -508,15 +508,14 @@ namespace OBMEVAN.MachinesManager
             }
             if (isPrint) LogServer.WriteLog("获取人脸数：" + objDeviceParam.FaceCount + "|" + optValue + "|" + ret.ToString(), true);
 
-            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.UserCnt, out value);
+            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.UserCapacity, out value);
             if (ret >= errCode)
             {
                 objDeviceParam.MaxUserCount = value;
             }
             if (isPrint) LogServer.WriteLog("获取用户容量：" + objDeviceParam.MaxUserCount + "|" + optValue + "|" + ret.ToString(), true);
-            // UserCount is read from the OptLogCnt status code. This is the value that ends up in
-            // Model.usercount.
-            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.OptLogCnt, out value);
+            // UserCount is the value that ends up in Model.usercount.
+            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.UserCnt, out value);
             if (ret >= errCode)
             {
                 objDeviceParam.UserCount = value;

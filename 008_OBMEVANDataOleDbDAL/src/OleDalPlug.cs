@@ -122,6 +122,7 @@ namespace OBMEVAN.Data.OleDbDAL
         private void Application_ConnectionStringCahengedEvent(object sender, EventArgs e)
         {
             DbHelperOleDb.connectionString = this.Application.ConnectionString;
+            DbHelperOleDbEx.ConnectionString = this.Application.ConnectionString;
         }
         public override void UnLoad()
         {

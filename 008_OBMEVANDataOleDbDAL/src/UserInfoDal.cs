@@ -485,7 +485,7 @@ namespace OBMEVAN.Data.OleDbDAL
                     }
                     if (Model.AccCommon.IsECardTong == 1)
                     {
-                        rst.Fields["PASSWORD"].Value = model.MVerifyPass ?? "";
+                        rst.Fields["MVerifyPass"].Value = model.MVerifyPass ?? "";
                     }
                     else
                     {
@@ -888,7 +888,7 @@ namespace OBMEVAN.Data.OleDbDAL
                         }
                         if (Model.AccCommon.IsECardTong == 1)
                         {
-                            rst.Fields["PASSWORD"].Value = model.MVerifyPass ?? "";
+                            rst.Fields["MVerifyPass"].Value = model.MVerifyPass ?? "";
                         }
                         else
                         {

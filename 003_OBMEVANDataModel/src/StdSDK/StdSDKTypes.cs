@@ -23,7 +23,7 @@ namespace OBMEVAN.Data.Model.StdSDK
     }
 
     /// <summary>
-    /// 设备数据统计项
+    /// 设备数据统计项: 数量和容量
     /// </summary>
     public enum MachineDataStatusCode
     {
@@ -31,7 +31,9 @@ namespace OBMEVAN.Data.Model.StdSDK
         FPCnt = 3,
         OptLogCnt = 5,
         UserFPCnt = 7,
-        FaceCnt = 21
+        FaceCnt = 21,
+        FPCapacity = 101,
+        UserCapacity = 102
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace UserControls
 		private DateTimePickerFormat format_IR = DateTimePickerFormat.Long;
 		private string dateTimeFormat_IR
 		{
-			// Joins the short format and the time format, giving "yyyy-MM-dd HH:mm".
+			// Joins the short format and the time format, giving "yyyy-MM-dd HH:mm:ss".
 			get { return dateTimeFormatShort_IR + " " + timeFormat_IR; }
 		}
 		private string dateTimeFormatShort_IR = "yyyy-MM-dd";
@@ -32,8 +32,8 @@ namespace UserControls
 			get { return maskDateShort_IR + " " + maskTime_IR; }
 		}
 		private string maskDateShort_IR = "0000-00-00";
-		private string timeFormat_IR = "HH:mm";
-		private string maskTime_IR = "00:00";
+		private string timeFormat_IR = "HH:mm:ss";
+		private string maskTime_IR = "00:00:00";
 
 		private void InitializeComponent()
 		{
@@ -51,7 +51,7 @@ namespace UserControls
             | System.Windows.Forms.AnchorStyles.Right)));
 			this.dateTimePickerIR_Mask.Location = new System.Drawing.Point(20, 0);
 			this.dateTimePickerIR_Mask.Margin = new System.Windows.Forms.Padding(0);
-			this.dateTimePickerIR_Mask.Mask = "0000-00-00 00:00";
+			this.dateTimePickerIR_Mask.Mask = "0000-00-00 00:00:00";
 			this.dateTimePickerIR_Mask.Name = "dateTimePickerIR_Mask";
 			this.dateTimePickerIR_Mask.Size = new System.Drawing.Size(82, 21);
 			this.dateTimePickerIR_Mask.TabIndex = 0;
@@ -495,7 +495,7 @@ namespace UserControls
 
 		/// <summary>
 		/// The mask must match the text the Value setter writes for each format: Long gives
-		/// "0000-00-00 00:00" and Time gives "00:00".
+		/// "0000-00-00 00:00:00" and Time gives "00:00:00".
 		/// </summary>
 		private void SwichFormat()
 		{

@@ -269,8 +269,8 @@ namespace Utils
             {
                 t = n1 + 68569; tt = IntPart((4 * t) / 146097); t = t - IntPart((146097 * tt + 3) / 4);
                 v = IntPart((4000 * (t + 1)) / 1461001); t = t - IntPart((1461 * v) / 4) + 31;
-                v = IntPart((80 * t) / 2447); d = System.Convert.ToInt32(t - IntPart((2447 * v) / 80));
-                t = IntPart(v / 11); m = System.Convert.ToInt32(v + 2 - 12 * t); y = System.Convert.ToInt32(100 * (tt - 49) + v + t);
+                long j = IntPart((80 * t) / 2447); d = System.Convert.ToInt32(t - IntPart((2447 * j) / 80));
+                t = IntPart(j / 11); m = System.Convert.ToInt32(j + 2 - 12 * t); y = System.Convert.ToInt32(100 * (tt - 49) + v + t);
             }
             else
             {

@@ -850,9 +850,9 @@ namespace OBMEVAN.MachinesManager.Data
                             for (int i = 1; i < textList.Length; i++)
                             {
 
-                                // Each row must be exactly Name<tab>Value with a non-empty value
+                                // Each row must be exactly Name,Value with a non-empty value
                                 // to be applied.
-                                string[] textStr = textList[i].Split(new char[] { '\t' });
+                                string[] textStr = textList[i].Split(new char[] { '\t', ',' });
                             
                                 if (textStr != null)
                                 {
@@ -862,10 +862,7 @@ namespace OBMEVAN.MachinesManager.Data
                                         {
 
 
-                                            // The key text is lowered before searching, so these
-                                            // checks can only match a fragment written in lower
-                                            // case.
-                                            if (textStr[0].ToLower().IndexOf("DoorForcePassWord") > 0)
+                                            if (textStr[0].ToLower().IndexOf("doorforcepassword") >= 0)
                                             {
                                                 model.DoorForcePassWord = textStr[1];
                                             }
@@ -873,51 +870,51 @@ namespace OBMEVAN.MachinesManager.Data
                                             {
                                                 model.DoorCancelKeepOpenDay = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorCloseAndLock") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorcloseandlock") >= 0)
                                             {
                                                 model.DoorCloseAndLock = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorDetectortime") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doordetectortime") >= 0)
                                             {
                                                 model.DoorDetectortime = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorDrivertime") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doordrivertime") >= 0)
                                             {
                                                 model.DoorDrivertime = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorFirstCardOpenDoor") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorfirstcardopendoor") >= 0)
                                             {
                                                 model.DoorFirstCardOpenDoor = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorIntertime") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorintertime") >= 0)
                                             {
                                                 model.DoorIntertime = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorMultiCardInterTime") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doormulticardintertime") >= 0)
                                             {
                                                 model.DoorMultiCardInterTime = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorKeepOpenTimeZone") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorkeepopentimezone") >= 0)
                                             {
                                                 model.DoorKeepOpenTimeZone = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorMultiCardOpenDoor") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doormulticardopendoor") >= 0)
                                             {
                                                 model.DoorMultiCardOpenDoor = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorSensorType") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorsensortype") >= 0)
                                             {
                                                 model.DoorSensorType = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorSupperPassWord") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorsupperpassword") >= 0)
                                             {
                                                 model.DoorSupperPassWord = textStr[1];
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorValidTZ") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorvalidtz") >= 0)
                                             {
                                                 model.DoorValidTZ = int.Parse(textStr[1]);
                                             }
-                                            else if (textStr[0].ToLower().IndexOf("DoorVerifyType") > 0)
+                                            else if (textStr[0].ToLower().IndexOf("doorverifytype") >= 0)
                                             {
                                                 model.DoorVerifyType = int.Parse(textStr[1]);
                                             }

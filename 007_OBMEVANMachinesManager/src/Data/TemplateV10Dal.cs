@@ -232,8 +232,7 @@ namespace OBMEVAN.MachinesManager.Data
             if (model != null)
             {
                 StringBuilder sb = new StringBuilder();
-                // FingerID is written as its enum name here, while Add writes it as an integer.
-                sb.Append("FingerID=" + model.FingerID + "\t");
+                sb.Append("FingerID=" + (int)model.FingerID + "\t");
                 sb.Append("Pin=" + model.Pin);
                 try
                 {

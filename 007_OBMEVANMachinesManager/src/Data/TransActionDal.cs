@@ -44,8 +44,6 @@ namespace OBMEVAN.MachinesManager.Data
             sb.Append("Cardno=" + model.Cardno + "\t");
             sb.Append("DoorID=" + model.DoorID + "\t");
             sb.Append("Pin=" + model.Pin + "\t");
-            // EventType and Verified are written as integers here, but the delete methods write
-            // them as enum names.
             sb.Append("EventType=" + (int)model.EventType + "\t");
             sb.Append("InOutState=" + model.InOutState + "\t");
             sb.Append("Time_second=" + model.Time_second + "\t");
@@ -198,10 +196,10 @@ namespace OBMEVAN.MachinesManager.Data
                 sb.Append("Cardno=" + model.Cardno + "\t");
                 sb.Append("DoorID=" + model.DoorID + "\t");
                 sb.Append("Pin=" + model.Pin + "\t");
-                sb.Append("EventType=" + model.EventType + "\t");
+                sb.Append("EventType=" + (int)model.EventType + "\t");
                 sb.Append("InOutState=" + model.InOutState + "\t");
                 sb.Append("Time_second=" + model.Time_second + "\t");
-                sb.Append("Verified=" + model.Verified);
+                sb.Append("Verified=" + (int)model.Verified);
                 try
                 {
                     iRet = m_devServer.DeleteDeviceData(tableName, sb.ToString(), "");
@@ -241,10 +239,10 @@ namespace OBMEVAN.MachinesManager.Data
                         sb.Append("Cardno=" + model.Cardno + "\t");
                         sb.Append("DoorID=" + model.DoorID + "\t");
                         sb.Append("Pin=" + model.Pin + "\t");
-                        sb.Append("EventType=" + model.EventType + "\t");
+                        sb.Append("EventType=" + (int)model.EventType + "\t");
                         sb.Append("InOutState=" + model.InOutState + "\t");
                         sb.Append("Time_second=" + model.Time_second + "\t");
-                        sb.Append("Verified=" + model.Verified + "\r\n");
+                        sb.Append("Verified=" + (int)model.Verified + "\r\n");
                     }
                 }
                 try

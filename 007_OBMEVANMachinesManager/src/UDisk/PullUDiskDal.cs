@@ -1016,10 +1016,10 @@ namespace OBMEVAN.MachinesManager.UDisk
                     DataRow row = dt.NewRow();
 
                     row["Index"] = io.Index;
-                    row["EventType"] = io.EventType;
-                    row["InAddr"] = io.InAddr;
-                    row["OutType"] = io.OutType;
-                    row["OutAddr"] = io.OutAddr;
+                    row["EventType"] = (int)io.EventType;
+                    row["InAddr"] = (int)io.InAddr;
+                    row["OutType"] = (int)io.OutType;
+                    row["OutAddr"] = (int)io.OutAddr;
                     row["OutTime"] = io.OutTime;
                     dt.Rows.Add(row);
                 }

@@ -79,7 +79,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                             tmpUserInfo.PassWord = lstUser[i].Password;
                             tmpUserInfo.BadgeNumber = !string.IsNullOrEmpty(lstUser[i].PIN2) ? (lstUser[i].PIN2 == "0" ? lstUser[i].PIN.ToString() : lstUser[i].PIN2) : lstUser[i].PIN.ToString();
                             tmpUserInfo.Privilege = lstUser[i].Privilege;
-                            tmpUserInfo.TimeZones = lstUser[i].TimeZones.ToString(); //0:时间段不起用 1:时间段1 2:时间段2 3:时间段3
+                            tmpUserInfo.TimeZones = string.Join(",", lstUser[i].TimeZones); //0:时间段不起用 1:时间段1 2:时间段2 3:时间段3
                             lstUserInfo.Add(tmpUserInfo);
                         }
                     }
@@ -554,7 +554,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                             //分子数据到TimeZones
                             AccTimeseg tmpSeg = dicUserId_TimeSeg[tmpUserInfo.UserId];
                             tmpUser.Group = (byte)((tmpSeg.TimeZone3Id & 0x0031));
-                            tmpUser.TimeZones = (ushort)((tmpSeg.TimeZone3Id & 0xF000) + (tmpSeg.TimeZone2Id & 0x0FC0) + (tmpSeg.TimeZone1Id & 0x003F));
+                            tmpUser.TimeZones = (ushort)(((tmpSeg.TimeZone3Id << 12) & 0xF000) + ((tmpSeg.TimeZone2Id << 6) & 0x0FC0) + (tmpSeg.TimeZone1Id & 0x003F));
                         }
                         else
                         {
@@ -626,6 +626,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                         tmpTemp.FingerID = (byte)(tmpTemplate.FINGERID | (tmpTemplate.Flag == 3 ? 0x10 : 0x00));
                         tmpTemp.PIN = (ushort)tmpTemplate.USERID;
                         tmpTemp.Template = tmpTemplate.TEMPLATE3;
+                        tmpTemp.Size = (ushort)tmpTemplate.TEMPLATE3.Length;
                         tmpTemp.Valid = (byte)(tmpTemplate.Flag);
                         lstTemp.Add(tmpTemp);
                     }
@@ -693,6 +694,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                         tmpTemp.FingerID = (byte)(tmpTemplate.TemplateNO | (tmpTemplate.IsDuress == "1" ? 0x10 : 0x00));
                         tmpTemp.PIN = (ushort)tmpTemplate.UserID;
                         tmpTemp.Template = Convert.FromBase64String(tmpTemplate.TemplateData);
+                        tmpTemp.Size = (ushort)tmpTemp.Template.Length;
                         tmpTemp.Valid = (byte)Convert.ToInt32(tmpTemplate.IsDuress);
                         lstTemp.Add(tmpTemp);
                     }
@@ -873,7 +875,9 @@ namespace OBMEVAN.MachinesManager.UDisk
                 {
                     FaceTemp tmpTemp = new FaceTemp();
                     tmpTemp.ActiveTime = 0;
-                    tmpTemp.Template = System.Text.Encoding.Default.GetBytes(tmpTemplate.TemplateData);
+                    tmpTemp.Template = Convert.FromBase64String(tmpTemplate.TemplateData);
+                    tmpTemp.Size = tmpTemp.Template.Length;
+                    tmpTemp.UserId = tmpTemplate.UserID;
                     tmpTemp.FaceId = 0;
                     tmpTemp.Pin = tmpTemplate.BadgeNumber;
                     tmpTemp.Reserve = 0;
