@@ -18,21 +18,13 @@ namespace OBMEVAN.Tests
         static string AccessFile => Path.Combine(Application.StartupPath, "access.mdb");
 
         /// <summary>Starts the program on a new database, as its start does.</summary>
-        internal static HostApplication Start(DataType data = DataType.Access)
+        internal static HostApplication Start(DataType data = DataType.Access, bool standalone = false)
         {
             DbHelperOleDb.connectionString = DbHelperOleDb.GenerateConnectionString(AccessFile, "pwd");
             File.Delete(AccessFile);
             File.Delete(Path.Combine(Application.StartupPath, "ZKaccess.db"));
             AppSite.Instance.DataType = data;
-            return Program.Start();
-        }
-
-        internal static HostApplication StartStandalone()
-        {
-            DbHelperOleDb.connectionString = DbHelperOleDb.GenerateConnectionString(AccessFile, "pwd");
-            File.Delete(AccessFile);
-            AppSite.Instance.DataType = DataType.Access;
-            return Program.Start(true);
+            return Program.Start(standalone);
         }
 
         static T Service<T>(HostApplication app) => (T)app.GetService(typeof(T));

@@ -171,8 +171,8 @@ namespace OBMEVAN.Tests
             Assert.True(server.ControlDevice(99, 0, 0, 0, 0, "") < 0);
 
             server.SetDeviceParam("MAC=00:17:61:01:02:03,IPAddress=192.0.2.5");
-            Assert.Equal(0, server.ModifyIPAddress("UDP", "255.255.255.255", "MAC=00:17:61:01:02:03,IPAddress=192.0.2.6"));
-            ObjMachine found = server.SearchDeviceEx("UDP", "255.255.255.255").Single(m => m.MAC == "00:17:61:01:02:03");
+            Assert.Equal(0, server.ModifyIPAddress("UDP", "127.0.0.1", "MAC=00:17:61:01:02:03,IPAddress=192.0.2.6"));
+            ObjMachine found = server.SearchDeviceEx("UDP", "127.0.0.1").Single(m => m.MAC == "00:17:61:01:02:03");
             Assert.Equal("192.0.2.6", found.IP);
 
             byte[] file = Encoding.ASCII.GetBytes("firmware");

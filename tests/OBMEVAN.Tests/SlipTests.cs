@@ -176,7 +176,7 @@ namespace OBMEVAN.Tests
         [Fact]
         public void TerminalCounts_ComeFromTheirOwnCodes()
         {
-            var server = (STDDevServer)DeviceTests.Service<IDeviceServer>(DataTests.StartStandalone());
+            var server = (STDDevServer)DeviceTests.Service<IDeviceServer>(DataTests.Start(standalone: true));
             server.InitDevice(new Machines { IP = "127.0.2.1" });
             server.Connect();
             StandaloneTerminal terminal = StandaloneTerminal.At("127.0.2.1");

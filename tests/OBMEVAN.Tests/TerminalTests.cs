@@ -19,7 +19,7 @@ namespace OBMEVAN.Tests
         /// <summary>Starts the program for standalone terminals and connects to a new terminal on this machine.</summary>
         static STDDevServer Connected(out StandaloneTerminal terminal)
         {
-            var app = DataTests.StartStandalone();
+            var app = DataTests.Start(standalone: true);
             var server = (STDDevServer)DeviceTests.Service<IDeviceServer>(app);
             string ip = "127.0.1." + ++terminalNo;
             terminal = StandaloneTerminal.At(ip);
