@@ -34,7 +34,6 @@ namespace ADODB
 
     public class Error
     {
-        public string Description { get; set; }
     }
 
     public delegate void ConnectionEvents_BeginTransCompleteEventHandler(int TransactionLevel, Error pError, ref EventStatusEnum adStatus, Connection pConnection);

@@ -23,7 +23,6 @@ namespace System.Data.OleDb
     {
         public static readonly Guid Columns = new Guid("c8b52214-5cf3-11ce-ade5-00aa0044773d");
         public static readonly Guid Indexes = new Guid("c8b5221e-5cf3-11ce-ade5-00aa0044773d");
-        public static readonly Guid Tables = new Guid("c8b52229-5cf3-11ce-ade5-00aa0044773d");
     }
 
     public sealed class OleDbException : DbException
@@ -43,7 +42,7 @@ namespace System.Data.OleDb
         internal override Exception MakeException(string message, Exception inner) { return new OleDbException(message, inner); }
 
         /// <summary>
-        /// Columns, Indexes and Tables schema rowsets, answered from SQLite's catalogue. The
+        /// Columns and Indexes schema rowsets, answered from SQLite's catalogue. The
         /// restrictions are catalog, schema, table and (for Columns) column; null leaves one open.
         /// </summary>
         public DataTable GetOleDbSchemaTable(Guid schema, object[] restrictions)
@@ -62,11 +61,6 @@ namespace System.Data.OleDb
                     string name = reader.GetString(0);
                     if (table != null && !string.Equals(table, name, StringComparison.OrdinalIgnoreCase))
                     {
-                        continue;
-                    }
-                    if (schema == OleDbSchemaGuid.Tables)
-                    {
-                        result.Rows.Add(name, null);
                         continue;
                     }
                     string pragma = schema == OleDbSchemaGuid.Indexes ? "index_list" : "table_info";
