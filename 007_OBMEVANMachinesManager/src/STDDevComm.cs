@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using OBMEVAN.Data.Model;
 using OBMEVAN.Data.Model.PullSDK;
 using OBMEVAN.Data.Model.StdSDK;
+using OBMEVAN.MachinesManager.UDisk;
 using OBMEVAN.Stubs.Terminal;
 using Row = System.Collections.Generic.Dictionary<string, string>;
 
@@ -57,6 +58,10 @@ namespace OBMEVAN.MachinesManager
             Groups = "group", UnlockGroups = "unlockgroup", Holidays = "holiday";
 
         private StandaloneTerminal terminal;
+        /// <summary>
+        /// 连接用的通信密码 (SetDeviceCommPwd 设置, 默认 0)
+        /// </summary>
+        private int commPassword;
 
         public STDDevComm(Machines dev)
         {
@@ -90,9 +95,7 @@ namespace OBMEVAN.MachinesManager
         public int Connect()
         {
             StandaloneTerminal t = StandaloneTerminal.At(Device.IP);
-            int password;
-            int.TryParse(Option("COMKey") ?? "0", out password);
-            if (!t.Connect(password))
+            if (!t.Connect(commPassword))
             {
                 return ErrNotConnected;
             }
@@ -301,6 +304,7 @@ namespace OBMEVAN.MachinesManager
 
         public int SetDeviceCommPwd(int password)
         {
+            commPassword = password;
             return SetSysOption("COMKey", password.ToString(), true);
         }
 
@@ -394,7 +398,7 @@ namespace OBMEVAN.MachinesManager
                     Pin = log["Pin"],
                     Time_second = log["Time"],
                     InOutState = log["State"],
-                    Verified = (VerifiedType)verify,
+                    Verified = StdUDiskDal.ToVerifiedType(verify, Device),
                     EventType = EventType.Event_log,
                     DoorID = "1",
                     Cardno = ""

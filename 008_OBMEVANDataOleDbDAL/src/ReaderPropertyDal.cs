@@ -38,13 +38,12 @@ namespace OBMEVAN.Data.OleDbDAL
         }
 
         /// <summary>
-        /// 清空门禁表
+        /// 清空读头表
         /// </summary>
         public void InitTable()
         {
             StringBuilder strSql = new StringBuilder();
-            // Clears acc_door, not ReaderProperty.
-            strSql.Append("delete from acc_door ");
+            strSql.Append("delete from ReaderProperty ");
             DbHelperOleDb.ExecuteSql(strSql.ToString());
         }
 		/// <summary>

@@ -2,10 +2,13 @@
 // STDDevComm (007) drives it. A terminal is found by its address and lives for the process; it
 // stores what it is given: options, numbered info values, record tables and files. It raises
 // events only for what happens at it: a door it unlocks, and the actions of a person standing at
-// it (Punch, SwipeCard, PlaceFinger), which a run or a test performs.
+// it (Punch, SwipeCard, PlaceFinger), which a run or a test performs. It refuses a connection to an
+// address that is not a dotted IPv4 address, and one with a password other than its COMKey option.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 
 namespace OBMEVAN.Stubs.Terminal
 {
@@ -58,10 +61,15 @@ namespace OBMEVAN.Stubs.Terminal
             }
         }
 
-        /// <summary>A terminal whose "COMKey" option is set takes only that password.</summary>
+        /// <summary>A terminal at a dotted IPv4 address; one whose "COMKey" option is set takes only that password.</summary>
         public bool Connect(int password)
         {
             string key;
+            IPAddress ip;
+            if (!IPAddress.TryParse(Address, out ip) || ip.AddressFamily != AddressFamily.InterNetwork || Address.Split('.').Length != 4)
+            {
+                return false;
+            }
             if (Options.TryGetValue("COMKey", out key) && key != "0" && key != password.ToString())
             {
                 return false;

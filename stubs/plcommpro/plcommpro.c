@@ -1,12 +1,20 @@
 /*
  * Stand-in for the door controller and its library plcommpro.dll, which cannot be had here.
  * DevServer (007) calls these functions through DllImport; OBMEVAN.dll.config maps plcommpro.dll
- * to this library. Each connection is one device kept in memory: its data tables and parameters
- * hold what was written, and nothing else. Data goes in as "Col=v\tCol=v\r\n" records and comes
- * out as "col,col\r\nv,v\r\n"; parameters go in as "Name=v,Name=v" and come out the same way.
+ * to this library. A controller is kept in memory for its address, from the first connection to
+ * it until the program ends; Disconnect only closes a handle. Its data tables and parameters hold
+ * what was written. Data goes in as "Col=v\tCol=v\r\n" records and comes out as
+ * "col,col\r\nv,v\r\n"; parameters go in as "Name=v,Name=v" and come out the same way.
+ * A new controller starts as a four-door controller: SerialNumber "SN" and its address's four
+ * numbers in three digits each (SN127000000005), DeviceName "Controller " and its address,
+ * FirmVer "AC Ver 1.0.0", LockCount, ReaderCount, AuxInCount and AuxOutCount 4, IPAddress its
+ * address, NetMask 255.255.255.0, GATEIPAddress its address ending in .1. Writes change them.
  * Writing the event table (transaction) or operating a door adds a line to the real-time log.
- * No network is used: connecting needs no device, and searching finds the open connections.
+ * No network is used: an address that is not a dotted IPv4 address does not connect (a 0 handle,
+ * and PullLastError gives -306, the program's code for a host error); any other address connects,
+ * and searching finds the controllers connected so far.
  */
+#include <arpa/inet.h>
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -16,6 +24,7 @@
 #include <time.h>
 
 #define MAX_DEVICES 64
+#define MAX_HANDLES 256
 
 typedef struct { int n, cap; char **keys, **vals; } kvlist;
 typedef struct { char name[32]; int n, cap; kvlist *rows; } table;
@@ -32,6 +41,8 @@ typedef struct {
 } device;
 
 static device devices[MAX_DEVICES];
+/* A handle is the number of a connection; each holds the index of its device plus one. */
+static int handles[MAX_HANDLES];
 static int last_error;
 
 /* The tables a controller has. */
@@ -108,8 +119,8 @@ static void kv_parse(kvlist *l, const char *s, size_t len, const char *seps)
 
 static device *dev(intptr_t h)
 {
-    if (h < 1 || h > MAX_DEVICES || !devices[h - 1].used) return 0;
-    return &devices[h - 1];
+    if (h < 1 || h > MAX_HANDLES || !handles[h - 1]) return 0;
+    return &devices[handles[h - 1] - 1];
 }
 
 static table *find_table(device *d, const char *name)
@@ -162,36 +173,66 @@ static void now(char *buf, size_t size)
     strftime(buf, size, "%Y-%m-%d %H:%M:%S", localtime(&t));
 }
 
+static void set_param(device *d, const char *name, const char *value)
+{
+    kv_set(&d->params, name, strlen(name), value, strlen(value));
+}
+
+/* The device at an address, made with its identity on first use; 0 when there is no room. */
+static device *device_at(const char *ip, const unsigned char *a)
+{
+    int i, free_slot = -1;
+    for (i = 0; i < MAX_DEVICES; i++) {
+        if (devices[i].used && strcmp(devices[i].address, ip) == 0) return &devices[i];
+        if (!devices[i].used && free_slot < 0) free_slot = i;
+    }
+    if (free_slot < 0) return 0;
+    device *d = &devices[free_slot];
+    memset(d, 0, sizeof *d);
+    d->used = 1;
+    snprintf(d->address, sizeof d->address, "%s", ip);
+    char v[96];
+    snprintf(v, sizeof v, "SN%03d%03d%03d%03d", a[0], a[1], a[2], a[3]);
+    set_param(d, "SerialNumber", v);
+    snprintf(v, sizeof v, "Controller %s", ip);
+    set_param(d, "DeviceName", v);
+    set_param(d, "FirmVer", "AC Ver 1.0.0");
+    set_param(d, "LockCount", "4");
+    set_param(d, "ReaderCount", "4");
+    set_param(d, "AuxInCount", "4");
+    set_param(d, "AuxOutCount", "4");
+    set_param(d, "IPAddress", ip);
+    set_param(d, "NetMask", "255.255.255.0");
+    snprintf(v, sizeof v, "%d.%d.%d.1", a[0], a[1], a[2]);
+    set_param(d, "GATEIPAddress", v);
+    return d;
+}
+
 /* "protocol=TCP,ipaddress=127.0.0.1,port=4370,timeout=2000,passwd=" */
 intptr_t Connect(const char *parameters)
 {
-    for (int i = 0; i < MAX_DEVICES; i++) {
-        if (!devices[i].used) {
-            memset(&devices[i], 0, sizeof devices[i]);
-            devices[i].used = 1;
-            kvlist p = {0};
-            kv_parse(&p, parameters, strlen(parameters), ",");
-            const char *ip = kv_get(&p, "ipaddress");
-            snprintf(devices[i].address, sizeof devices[i].address, "%s", ip ? ip : "");
-            kv_free(&p);
-            return i + 1;
+    kvlist p = {0};
+    kv_parse(&p, parameters, strlen(parameters), ",");
+    const char *ip = kv_get(&p, "ipaddress");
+    unsigned char a[4];
+    device *d = 0;
+    int ok = ip && inet_pton(AF_INET, ip, a) == 1;
+    if (ok) d = device_at(ip, a);
+    kv_free(&p);
+    if (!ok) return fail(-306), 0;
+    for (int h = 0; d && h < MAX_HANDLES; h++) {
+        if (!handles[h]) {
+            handles[h] = (int)(d - devices) + 1;
+            return h + 1;
         }
     }
     return fail(-1), 0;
 }
 
+/* Closes the handle; the controller keeps its data. */
 void Disconnect(intptr_t h)
 {
-    device *d = dev(h);
-    if (!d) return;
-    kv_free(&d->params);
-    for (int i = 0; i < d->ntables; i++) {
-        for (int r = 0; r < d->tables[i].n; r++) kv_free(&d->tables[i].rows[r]);
-        free(d->tables[i].rows);
-    }
-    for (int i = 0; i < d->nfiles; i++) free(d->files[i].data);
-    free(d->rtlog);
-    memset(d, 0, sizeof *d);
+    if (dev(h)) handles[h - 1] = 0;
 }
 
 int PullLastError(void) { return last_error; }
@@ -379,7 +420,7 @@ int GetRTLog(intptr_t h, char *buffer, int size)
     return lines;
 }
 
-/* Lists the open devices, "MAC=..,IP=..,NetMask=..,GATEIPAddress=..,SN=..,Device=..,Ver=..\r\n";
+/* Lists the controllers connected so far, "MAC=..,IP=..,NetMask=..,GATEIPAddress=..,SN=..,Device=..,Ver=..\r\n";
  * the buffer must hold 64 KiB. */
 int SearchDevice(const char *commType, const char *address, char *buffer)
 {

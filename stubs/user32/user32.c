@@ -1,9 +1,13 @@
 /*
  * Stand-in for Windows' user32.dll (the window manager), which cannot be had under Mono on Linux.
  * FormBase and FormSkinBase call these functions; this library keeps the window styles set on
- * each handle and answers the rest harmlessly. OBMEVAN.dll.config maps user32.dll to it.
+ * each handle, runs the move loop for a press on the caption (WM_NCLBUTTONDOWN with HTCAPTION) on
+ * the X display that the window is on, and answers the rest harmlessly. OBMEVAN.dll.config maps
+ * user32.dll to it.
  */
 #include <stdint.h>
+#include <unistd.h>
+#include <X11/Xlib.h>
 
 #define MAX_WINDOWS 256
 
@@ -41,7 +45,52 @@ intptr_t SetWindowLong(intptr_t hwnd, int index, int value)
 
 int ReleaseCapture(void) { return 1; }
 
-int SendMessage(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam) { return 0; }
+#define WM_NCLBUTTONDOWN 0xA1
+#define HTCAPTION 2
+
+static int ignore_error(Display *d, XErrorEvent *e) { return 0; }
+
+/* The top-level window that holds w: the one whose parent is the root. */
+static Window top_level(Display *d, Window w)
+{
+    Window root, parent, *children;
+    unsigned int n;
+    while (XQueryTree(d, w, &root, &parent, &children, &n)) {
+        if (children) XFree(children);
+        if (parent == root) return w;
+        w = parent;
+    }
+    return 0;
+}
+
+/* The move loop: the window follows the pointer until the left button is released. */
+static void move_loop(intptr_t hwnd)
+{
+    Display *d = XOpenDisplay(0);
+    if (!d) return;
+    XErrorHandler old = XSetErrorHandler(ignore_error);
+    Window top = top_level(d, (Window)hwnd), root, child;
+    XWindowAttributes a;
+    int x0, y0, x, y, wx, wy;
+    unsigned int mask = 0;
+    if (top && XGetWindowAttributes(d, top, &a) && XQueryPointer(d, top, &root, &child, &x0, &y0, &wx, &wy, &mask)) {
+        while ((mask & Button1Mask) && XQueryPointer(d, top, &root, &child, &x, &y, &wx, &wy, &mask)) {
+            XMoveWindow(d, top, a.x + x - x0, a.y + y - y0);
+            XFlush(d);
+            usleep(10000);
+        }
+    }
+    XSync(d, False);
+    XSetErrorHandler(old);
+    XCloseDisplay(d);
+}
+
+int SendMessage(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
+{
+    if (msg == WM_NCLBUTTONDOWN && wparam == HTCAPTION)
+        move_loop(hwnd);
+    return 0;
+}
 
 intptr_t GetWindowDC(intptr_t hwnd) { return 0; }
 

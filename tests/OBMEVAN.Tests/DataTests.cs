@@ -184,6 +184,10 @@ namespace OBMEVAN.Tests
             var readers = Service<IReaderProperty>(app);
             Assert.Equal(1, readers.Add(new ReaderProperty { Id = 1, DevID = 1, DoorId = 2, Address = 3, InOut = 1 }));
             Assert.Equal("M1_2", readers.GetList("").Tables[0].Rows[0]["doorName"].ToString());
+            DbHelperOleDb.ExecuteSql("insert into acc_door(id) values(1)");
+            readers.InitTable();
+            Assert.Empty(readers.GetList("").Tables[0].Rows);
+            Assert.True(DbHelperOleDb.Exists("select count(*) from acc_door"));
 
             var wiegand = Service<IAccWiegandfmt>(app);
             wiegand.Add(new AccWiegandfmt { wiegand_name = "W26", wiegand_count = 26 });

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using OBMEVAN.ConfigManager;
 using OBMEVAN.Data.IDAL.PullSDK;
 using OBMEVAN.Data.Model;
 using OBMEVAN.Data.Model.PullSDK;
@@ -21,7 +22,7 @@ namespace OBMEVAN.Tests
         {
             HostApplication app = DataTests.Start();
             var server = Service<IDeviceServer>(app);
-            Assert.True(server.InitDevice(new Machines { ID = ++machineId, IP = "127.0.0.1", device_type = deviceType, door_count = 4 }));
+            Assert.True(server.InitDevice(new Machines { ID = ++machineId, IP = "127.0.0." + machineId, device_type = deviceType, door_count = 4 }));
             Assert.Equal(0, server.Connect());
             return app;
         }
@@ -186,6 +187,33 @@ namespace OBMEVAN.Tests
         }
 
         [Fact]
+        public void Controller_KeepsItsDataAcrossConnections()
+        {
+            var app = StartWithController();
+            var server = Service<IDeviceServer>(app);
+            Service<IUser>(app).Add(new ObjUser { Pin = "9", Name = "Di" });
+            server.Disconnect();
+            Assert.Equal(0, server.Connect());
+            Assert.Equal(1, Service<IUser>(app).GetAllCount());
+            var other = new DevServer();
+            other.InitDevice(server.DevInfo);
+            Assert.Equal(0, other.Connect());
+            Assert.Equal(1, other.GetDeviceDataCount("user", "", ""));
+        }
+
+        [Fact]
+        public void NewController_ReportsItsIdentityAndDoors()
+        {
+            var app = StartWithController();
+            var baseParam = new ObjDeviceParam();
+            Assert.True(Service<IDeviceParam>(app).GetBaseParam(baseParam) >= 0);
+            Assert.StartsWith("SN127000000", baseParam.SerialNumber);
+            Assert.NotEmpty(baseParam.FirmVer);
+            Assert.Equal(4, baseParam.LockCount);
+            Assert.Equal(4, baseParam.ReaderCount);
+        }
+
+        [Fact]
         public void Controller_ErrorPaths_NotConnectedAndUnknownTable()
         {
             var app = StartWithController();
@@ -199,6 +227,11 @@ namespace OBMEVAN.Tests
             Assert.Null(Service<IUser>(app).GetList(ref ret));
             Assert.True(ret < 0);
             Assert.True(new DevServer().Connect() < 0);
+
+            server.InitDevice(new Machines { IP = "no-such-host" });
+            int result = server.Connect();
+            Assert.Equal(-306, result);
+            Assert.True(PullSDkErrorInfos.GetDic().ContainsKey(result));
         }
     }
 }

@@ -165,6 +165,7 @@ namespace OBMEVAN.Tests
             Assert.Equal(VerifiedType.Card, logs[1].Verified);
             Assert.Equal(((1 << 4) | 1).ToString(), logs[1].InOutState);
             Assert.Equal("2024-03-01 08:00:00", logs[0].Time_second);
+            File.WriteAllText(file, "");
             File.Delete(file);
         }
 

@@ -37,6 +37,8 @@ namespace OBMEVAN.Tests
             {
                 dtp.Value = new DateTime(2024, 3, 20, 10, 30, 0);
                 Assert.Equal(new DateTime(2024, 3, 20, 10, 30, 0), dtp.Value);
+                dtp.Text = "1403-07-14 10:30:00";
+                Assert.Equal(new DateTime(2024, 10, 5, 10, 30, 0), dtp.Value);
             }
         }
 
@@ -131,6 +133,21 @@ namespace OBMEVAN.Tests
             Assert.Equal(8, faces.Single().UserId);
             Assert.Equal(new byte[] { 4, 5, 6 }, faces[0].Template.Take(3));
             Assert.Equal(3, faces[0].Size);
+            disk.Delete(true);
+        }
+
+        [Fact]
+        public void StdDisk_TemplateRecordsEndInZeros()
+        {
+            DirectoryInfo disk = DiskTests.NewDisk();
+            var dal = new StdUDiskDal();
+            var v9 = new Machines { FpVersion = 9 };
+            dal.ExportFingerPrint(new List<Template> { new Template { USERID = 8, FINGERID = 1, Flag = 1, TEMPLATE3 = new byte[] { 1, 2, 3 } } }, disk, v9);
+            dal.ExportFingerVein(new List<FingerVein> { new FingerVein { Pin = "8", FingerID = 1, Template = new byte[] { 7, 7 }, Size = 2 } }, disk, v9);
+            dal.ExportFaceTemplate(new List<FaceTemp> { new FaceTemp { UserId = 8, Pin = "8", Size = 2, Valid = 1, Template = new byte[] { 3, 4 } } }, disk, v9);
+            Assert.All(File.ReadAllBytes(Path.Combine(disk.FullName, "template.dat")).Skip(6 + 3), b => Assert.Equal(0, b));
+            Assert.All(File.ReadAllBytes(Path.Combine(disk.FullName, "veintemplate")).Skip(36 + 2), b => Assert.Equal(0, b));
+            Assert.All(File.ReadAllBytes(Path.Combine(disk.FullName, "ssrface.dat")).Skip(16 + 2), b => Assert.Equal(0, b));
             disk.Delete(true);
         }
 

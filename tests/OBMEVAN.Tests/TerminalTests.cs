@@ -123,7 +123,7 @@ namespace OBMEVAN.Tests
             server.RTEvent += (m, log) => events.Add(log);
             server.SwippingCard += (m, log) => cards.Add(log);
             Assert.Equal(0, server.STD_StartMonitor());
-            terminal.Punch("5", 1, 0);
+            terminal.Punch("5", 2, 0);
             terminal.SwipeCard(4242);
             server.GetRTLogs(ref Unused);
             ObjRTLogInfo punch = events.Single();
@@ -133,6 +133,7 @@ namespace OBMEVAN.Tests
 
             Assert.True(server.STD_GetAllTransaction(out List<ObjTransAction> logs) >= 0);
             Assert.Equal("5", logs.Single().Pin);
+            Assert.Equal(VerifiedType.Card, logs[0].Verified);
             Assert.Equal(0, server.STD_ClearGLog());
             server.STD_GetAllTransaction(out logs);
             Assert.Empty(logs);
@@ -153,6 +154,27 @@ namespace OBMEVAN.Tests
             Assert.Equal(-13, server.SetDeviceData("user", "Pin=1", ""));
             server.Disconnect();
             Assert.True(server.STD_SetSysOption("VOLUME", "1") < 0);
+
+            var noHost = new STDDevServer();
+            noHost.InitDevice(new Machines { IP = "no-such-host" });
+            Assert.Equal(-1, noHost.Connect());
+        }
+
+        [Fact]
+        public void CommunicationKey_OnlyTheProgramThatSetItConnects()
+        {
+            STDDevServer server = Connected(out StandaloneTerminal terminal);
+            Assert.Equal(0, server.STD_SetDeviceCommPwd(1234));
+            server.Disconnect();
+            Assert.Equal(0, server.Connect());
+            var other = new STDDevServer();
+            other.InitDevice(server.DevInfo);
+            Assert.Equal(-1, other.Connect());
+            other.STD_SetDeviceCommPwd(1234);
+            Assert.Equal(0, other.Connect());
+            terminal.Options["COMKey"] = "99";
+            other.Disconnect();
+            Assert.Equal(-1, other.Connect());
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -257,6 +258,25 @@ namespace OBMEVAN.Tests
 
                 Assert.ThrowsAny<Exception>(() => dlg.Show("Conflict", "", new[] { new DialogChoice(1, "A", ""), new DialogChoice(1, "B", "") }));
             }
+            using (var owner = new Form())
+            using (var dlg = new MultiChoiceDialog())
+            {
+                Form shownWith = null;
+                dlg.Shown += (s, e) =>
+                {
+                    shownWith = dlg.Owner;
+                    Click(AllControls(dlg).First(c => c.Text == "Keep"));
+                };
+                Assert.NotEqual(IntPtr.Zero, dlg.Handle);
+                var worker = new Thread(() => dlg.Show("Conflict", "", new[] { new DialogChoice(2, "Keep", "") }, MultiChoiceDialog.MultiChoiceDialogButtons.Cancel, owner));
+                worker.Start();
+                while (worker.IsAlive)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Same(owner, shownWith);
+            }
         }
 
         static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
@@ -294,7 +314,29 @@ namespace OBMEVAN.Tests
 
         class TitleForm : FormBase
         {
-            public void DragTitle() => CaptionControl_MouseMove(this, new MouseEventArgs(MouseButtons.Left, 1, 30, 12, 0));
+            public TitleForm()
+            {
+                var title = new Panel { Dock = DockStyle.Top, Height = 30 };
+                Controls.Add(title);
+                BindTitleAreaEventHandler(title);
+            }
+        }
+
+        [Fact]
+        public void TitleBarDrag_MovesTheFormWithThePointer()
+        {
+            using (var form = new TitleForm { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Location = new Point(100, 100) })
+            {
+                form.Show();
+                Application.DoEvents();
+                var drag = Process.Start(new ProcessStartInfo("xdotool", "mousemove 130 110 mousedown 1 sleep 0.3 mousemove 140 120 sleep 0.3 mousemove 190 170 sleep 0.3 mouseup 1") { UseShellExecute = false });
+                for (int settle = 20; settle > 0; settle -= drag.HasExited ? 1 : 0)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(new Point(150, 150), form.Location);
+            }
         }
 
         [Fact]
@@ -313,8 +355,6 @@ namespace OBMEVAN.Tests
                     Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, form.Size);
                     form.WindowState = FormWindowState.Normal;
                     Assert.NotEqual(Screen.PrimaryScreen.WorkingArea.Size, form.Size);
-                    form.DragTitle();
-                    Assert.False(form.IsDisposed);
                 }
                 using (var skin = new FormSkinBase { Text = "Skin", BorderColor = Color.Red })
                 {

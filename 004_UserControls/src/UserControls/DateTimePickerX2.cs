@@ -365,19 +365,19 @@ namespace UserControls
 								switch (this.format_IR)
 								{
                                     case DateTimePickerFormat.Short:
-                                        CalendarTrans.ParseDate(this.calendarMode, this.dateTimePickerIR_Mask.Text, out tmp);
+                                        CalendarTrans.ParseDate(this.calendarMode, value, out tmp);
                                         break;
 
                                     case DateTimePickerFormat.Time:
-                                        tmp = DateTime.Parse(this.dateTimePickerIR_Mask.Text);
+                                        tmp = DateTime.Parse(value);
                                         break;
 
                                     case DateTimePickerFormat.Long:
                                     case DateTimePickerFormat.Custom:
-                                        CalendarTrans.ParseDateTime(calendarMode, this.dateTimePickerIR_Mask.Text, out tmp);
+                                        CalendarTrans.ParseDateTime(calendarMode, value, out tmp);
                                         break;
                                     default:
-                                        CalendarTrans.ParseDateTime(calendarMode, this.dateTimePickerIR_Mask.Text, out tmp);
+                                        CalendarTrans.ParseDateTime(calendarMode, value, out tmp);
                                         break;
 								}
 								// The parsed text is clamped to the Type_IR limits before it goes

@@ -51,7 +51,7 @@ namespace OBMEVAN.Utils.Dialogs
             {
                 // Re-runs on the dialog's UI thread; Invoke blocks until it finishes, so rt holds
                 // the result.
-                this.Invoke(new MethodInvoker(() => { rt = Show(Title, Description, Choices, btns); }));
+                this.Invoke(new MethodInvoker(() => { rt = Show(Title, Description, Choices, btns, owner); }));
                 return rt;
             }
 

@@ -391,6 +391,37 @@ namespace OBMEVAN.MachinesManager.UDisk
         }
 
         /// <summary>
+        /// 设备的验证方式码转为 VerifiedType: UserExtFmt 大于 0 时原样, 否则 0 密码, 1 指纹, 2 卡
+        /// </summary>
+        public static VerifiedType ToVerifiedType(int tempVeriType, Machines Machine)
+        {
+            VerifiedType verified;
+            if (Machine.UserExtFmt > 0)
+            {
+                verified = (tempVeriType >= 0 && tempVeriType <= 20) ? (VerifiedType)tempVeriType : VerifiedType.None;
+            }
+            else
+            {
+                switch (tempVeriType)
+                {
+                    case 0://密码
+                        verified = VerifiedType.Pwd;
+                        break;
+                    case 1://指纹
+                        verified = VerifiedType.FP;
+                        break;
+                    case 2://卡
+                        verified = VerifiedType.Card;
+                        break;
+                    default:
+                        verified = VerifiedType.None;
+                        break;
+                }
+            }
+            return verified;
+        }
+
+        /// <summary>
         /// 从指定目录导入出入记录文件
         /// </summary>
         /// <param name="FullFileName">指定的出入记录文件</param>
@@ -403,7 +434,7 @@ namespace OBMEVAN.MachinesManager.UDisk
             int InOutState, EventState, tmpState;
             string[] Contents;
             ObjTransAction tmpTransAction;
-            foreach (string Content in new StreamReader(new FileStream(FullFileName, FileMode.Open, FileAccess.Read)).ReadToEnd().Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries))
+            foreach (string Content in File.ReadAllText(FullFileName).Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries))
             {
                 Contents = Content.Split("\t".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 if (Contents.Length >= 6)
@@ -414,28 +445,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                     tmpTransAction.InOutState = Contents[3].Trim();
                     int tempVeriType;
                     int.TryParse(Contents[4].Trim(), out tempVeriType);
-                    if (Machine.UserExtFmt > 0)
-                    {
-                        tmpTransAction.Verified = (tempVeriType >= 0 && tempVeriType <= 20) ? (VerifiedType)tempVeriType : VerifiedType.None;
-                    }
-                    else
-                    {
-                        switch (tempVeriType)
-                        {
-                            case 0://密码
-                                tmpTransAction.Verified = VerifiedType.Pwd;
-                                break;
-                            case 1://指纹
-                                tmpTransAction.Verified = VerifiedType.FP;
-                                break;
-                            case 2://卡
-                                tmpTransAction.Verified = VerifiedType.Card;
-                                break;
-                            default:
-                                tmpTransAction.Verified = VerifiedType.None;
-                                break;
-                        }
-                    }
+                    tmpTransAction.Verified = ToVerifiedType(tempVeriType, Machine);
                     tmpTransAction.Cardno = "";
                     tmpTransAction.DoorID = "1";
                     int.TryParse(tmpTransAction.InOutState, out tmpState);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -22,8 +23,24 @@ namespace OBMEVAN.MachinesManager.UDisk
             // of the marshalled structure.
             int size = Size;
             IntPtr buffer = Marshal.AllocHGlobal(size);
+            // An embedded array holds its values and then zeros up to its declared length.
+            object boxed = struc;
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                MarshalAsAttribute marshalAs = (MarshalAsAttribute)Attribute.GetCustomAttribute(field, typeof(MarshalAsAttribute));
+                Array array = field.GetValue(boxed) as Array;
+                if (marshalAs != null && marshalAs.Value == UnmanagedType.ByValArray && (array == null || array.Length < marshalAs.SizeConst))
+                {
+                    Array full = Array.CreateInstance(field.FieldType.GetElementType(), marshalAs.SizeConst);
+                    if (array != null)
+                    {
+                        Array.Copy(array, full, array.Length);
+                    }
+                    field.SetValue(boxed, full);
+                }
+            }
             // false means the buffer holds no earlier structure whose fields need releasing.
-            Marshal.StructureToPtr(struc, buffer, false);
+            Marshal.StructureToPtr(boxed, buffer, false);
             byte[] bytes = new byte[size];
             Marshal.Copy(buffer, bytes, 0, size);
             // FreeHGlobal runs only if no call above throws.
