@@ -568,7 +568,9 @@ namespace OBMEVAN.Data.DBUtility
                                     isHave = false;
                                 }
                                 else
+                                {
                                     isHave = Convert.ToInt32(obj) > 0;
+                                }
 
                                 if (item.EffentNextType == EffentNextType.WhenHaveContine && !isHave)
                                 {

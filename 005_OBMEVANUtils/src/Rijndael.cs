@@ -3,9 +3,7 @@ using System;
 namespace OBMEVAN.Utils
 {
     /// <summary>
-    /// 解密 AppSite.Xml 中加密保存的连接字符串.
-    /// The key is not part of this program's sources, so this class decrypts nothing: Decrypt
-    /// refuses every value.
+    /// 解密 AppSite.Xml 中加密保存的连接字符串; 程序中没有密钥, 所以 Decrypt 拒绝所有的值
     /// </summary>
     public class Rijndael
     {

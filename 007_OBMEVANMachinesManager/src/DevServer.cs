@@ -103,14 +103,6 @@ namespace OBMEVAN.MachinesManager
             return 0;
         }
 
-        /// <summary>
-        /// 最近一次失败的错误码
-        /// </summary>
-        public int GetLastError()
-        {
-            return PullLastError();
-        }
-
         public int GetDeviceData(ref byte buffer, int bufferSize, string tableName, string fieldNames, string filter, string options)
         {
             return IsConnected ? PullGetDeviceData(m_handle, ref buffer, bufferSize, tableName, fieldNames, filter, options) : ErrNotConnected;
@@ -194,10 +186,13 @@ namespace OBMEVAN.MachinesManager
                 int eventType;
                 log.EType = int.TryParse(f[4], out eventType) ? (EventType)eventType : EventType.Unknown;
                 logs.Add(log);
-                RTEvent?.Invoke(m_device, log);
-                if (!string.IsNullOrEmpty(log.CardNo) && log.CardNo != "0")
+                if (RTEvent != null)
                 {
-                    SwippingCard?.Invoke(m_device, log);
+                    RTEvent(m_device, log);
+                }
+                if (!string.IsNullOrEmpty(log.CardNo) && log.CardNo != "0" && SwippingCard != null)
+                {
+                    SwippingCard(m_device, log);
                 }
             }
             return logs;

@@ -496,7 +496,9 @@ namespace OBMEVAN.MachinesManager
 					// ContentId is passed straight to Read_Content; its values are listed above
 					// that declaration. Without a card the reader is not read.
 					if (result > 0)
+					{
 						result = IDReader.Read_Content(ContentId);
+					}
 					if (result > 0)
 					{
 						#region 解码基础信息

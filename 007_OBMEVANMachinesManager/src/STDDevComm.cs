@@ -53,9 +53,16 @@ namespace OBMEVAN.MachinesManager
         /// </summary>
         private const int ErrNotFound = -2;
 
-        private const string Users = "user", FingerPrints = "fingerprint", Faces = "face", FingerVeins = "fingervein",
-            BioTemplates = "pers_biotemplate", AttLogs = "attlog", OpLogs = "oplog", TimeZones = "timezone",
-            Groups = "group", UnlockGroups = "unlockgroup", Holidays = "holiday";
+        private const string Users = "user";
+        private const string FingerPrints = "fingerprint";
+        private const string Faces = "face";
+        private const string FingerVeins = "fingervein";
+        private const string BioTemplates = "pers_biotemplate";
+        private const string AttLogs = "attlog";
+        private const string TimeZones = "timezone";
+        private const string Groups = "group";
+        private const string UnlockGroups = "unlockgroup";
+        private const string Holidays = "holiday";
 
         private StandaloneTerminal terminal;
         /// <summary>
@@ -104,7 +111,10 @@ namespace OBMEVAN.MachinesManager
                 terminal = t;
                 terminal.EventRaised += Terminal_EventRaised;
             }
-            OnConnected?.Invoke();
+            if (OnConnected != null)
+            {
+                OnConnected();
+            }
             return 0;
         }
 
@@ -113,7 +123,10 @@ namespace OBMEVAN.MachinesManager
             if (IsConnected)
             {
                 terminal.Disconnect();
-                OnDisconnected?.Invoke();
+                if (OnDisconnected != null)
+                {
+                    OnDisconnected();
+                }
             }
             return 0;
         }
@@ -221,7 +234,7 @@ namespace OBMEVAN.MachinesManager
         }
 
         /// <summary>
-        /// 数据统计: 用户数、指纹数、人脸数、操作日志数、有指纹的用户数; 容量 (终端的 MaxFingerCount、MaxUserCount)
+        /// 数据统计: 用户数、指纹数、人脸数; 容量 (终端的 MaxFingerCount、MaxUserCount)
         /// </summary>
         public int GetDeviceStatus(MachineDataStatusCode code, out int value)
         {
@@ -237,12 +250,6 @@ namespace OBMEVAN.MachinesManager
                     break;
                 case MachineDataStatusCode.FaceCnt:
                     value = terminal.Rows(Faces).Count;
-                    break;
-                case MachineDataStatusCode.OptLogCnt:
-                    value = terminal.Rows(OpLogs).Count;
-                    break;
-                case MachineDataStatusCode.UserFPCnt:
-                    value = terminal.Rows(FingerPrints).Select(r => r["Pin"]).Distinct().Count();
                     break;
                 case MachineDataStatusCode.FPCapacity:
                     value = IntOption("MaxFingerCount", 0);
@@ -428,26 +435,47 @@ namespace OBMEVAN.MachinesManager
             switch (e.Kind)
             {
                 case "card":
-                    OnHIDNum?.Invoke((int)v[0]);
+                    if (OnHIDNum != null)
+                    {
+                        OnHIDNum((int)v[0]);
+                    }
                     break;
                 case "alarm":
-                    OnAlarm?.Invoke((int)v[0], (int)v[1], (int)v[2]);
+                    if (OnAlarm != null)
+                    {
+                        OnAlarm((int)v[0], (int)v[1], (int)v[2]);
+                    }
                     break;
                 case "door":
-                    OnDoor?.Invoke((int)v[0]);
+                    if (OnDoor != null)
+                    {
+                        OnDoor((int)v[0]);
+                    }
                     break;
                 case "verify":
-                    OnVerify?.Invoke((int)v[0]);
+                    if (OnVerify != null)
+                    {
+                        OnVerify((int)v[0]);
+                    }
                     break;
                 case "finger":
-                    OnFingerFeature?.Invoke((int)v[0]);
+                    if (OnFingerFeature != null)
+                    {
+                        OnFingerFeature((int)v[0]);
+                    }
                     break;
                 case "enroll":
-                    OnEnrollFinger?.Invoke((string)v[0], (int)v[1], (int)v[2], (int)v[3]);
+                    if (OnEnrollFinger != null)
+                    {
+                        OnEnrollFinger((string)v[0], (int)v[1], (int)v[2], (int)v[3]);
+                    }
                     break;
                 case "transaction":
                     DateTime t = (DateTime)v[4];
-                    OnAttTransaction?.Invoke((string)v[0], (int)v[1], (int)v[2], (int)v[3], t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second, 0);
+                    if (OnAttTransaction != null)
+                    {
+                        OnAttTransaction((string)v[0], (int)v[1], (int)v[2], (int)v[3], t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second, 0);
+                    }
                     break;
             }
         }

@@ -12,13 +12,13 @@ using OBMEVAN.Stubs.Data;
 
 namespace ADODB
 {
-    public enum CommandTypeEnum { adCmdUnspecified = -1, adCmdText = 1, adCmdTable = 2, adCmdStoredProc = 4, adCmdUnknown = 8 }
-    public enum ExecuteOptionEnum { adOptionUnspecified = -1, adAsyncExecute = 16, adAsyncFetch = 32, adExecuteNoRecords = 128 }
+    public enum CommandTypeEnum { adCmdText = 1, adCmdTable = 2 }
+    public enum ExecuteOptionEnum { adExecuteNoRecords = 128 }
     public enum ObjectStateEnum { adStateClosed = 0, adStateOpen = 1 }
-    public enum CursorTypeEnum { adOpenUnspecified = -1, adOpenForwardOnly = 0, adOpenKeyset = 1, adOpenDynamic = 2, adOpenStatic = 3 }
-    public enum LockTypeEnum { adLockUnspecified = -1, adLockReadOnly = 1, adLockPessimistic = 2, adLockOptimistic = 3, adLockBatchOptimistic = 4 }
-    public enum SearchDirectionEnum { adSearchBackward = -1, adSearchForward = 1 }
-    public enum ParameterDirectionEnum { adParamUnknown = 0, adParamInput = 1, adParamOutput = 2, adParamInputOutput = 3, adParamReturnValue = 4 }
+    public enum CursorTypeEnum { adOpenKeyset = 1 }
+    public enum LockTypeEnum { adLockReadOnly = 1, adLockOptimistic = 3 }
+    public enum SearchDirectionEnum { adSearchForward = 1 }
+    public enum ParameterDirectionEnum { adParamInput = 1 }
     public enum EventStatusEnum { adStatusOK = 1, adStatusErrorsOccurred = 2, adStatusCantDeny = 3, adStatusCancel = 4, adStatusUnwantedEvent = 5 }
 
     public enum DataTypeEnum
@@ -67,13 +67,6 @@ namespace ADODB
         public Recordset Execute(string CommandText, out object RecordsAffected, int Options)
         {
             CheckOpen();
-            if (Options != -1 && (Options & (int)ExecuteOptionEnum.adExecuteNoRecords) == 0 && Regex.IsMatch(CommandText, @"^\s*select\b", RegexOptions.IgnoreCase))
-            {
-                RecordsAffected = -1;
-                var rs = new Recordset();
-                rs.Open(CommandText, this, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockReadOnly, (int)CommandTypeEnum.adCmdText);
-                return rs;
-            }
             using (SqliteCommand cmd = SqliteEngine.Prepare(Inner, Transaction, CommandText, Dialect, new List<System.Data.Common.DbParameter>()))
             {
                 RecordsAffected = cmd.ExecuteNonQuery();
@@ -298,8 +291,8 @@ namespace ADODB
                 {
                     return;
                 }
-                sql = string.Format("update [{0}] set {1} where rowid={2}", _table,
-                    string.Join(",", names.ConvertAll(n => "[" + n + "]=?")), Convert.ToInt64(row[RowId]));
+                sql = string.Format("update [{0}] set {1} where rowid=?", _table, string.Join(",", names.ConvertAll(n => "[" + n + "]=?")));
+                parameters.Add(new System.Data.OleDb.OleDbParameter("@" + parameters.Count, Convert.ToInt64(row[RowId])));
             }
             using (SqliteCommand cmd = SqliteEngine.Prepare(_connection.Inner, _connection.Transaction, sql, SqlDialect.Access, parameters))
             {
@@ -338,8 +331,7 @@ namespace ADODB
             {
                 throw new ArgumentException("Arguments are of the wrong type, are out of acceptable range, or are in conflict with one another.");
             }
-            int step = SearchDirection == SearchDirectionEnum.adSearchBackward ? -1 : 1;
-            for (int i = _position + SkipRecords * step; i >= 0 && i < _rows.Rows.Count; i += step)
+            for (int i = _position + SkipRecords; i >= 0 && i < _rows.Rows.Count; i++)
             {
                 if (Equal(_rows.Rows[i][m.Groups[1].Value], m.Groups[2].Value))
                 {
@@ -347,7 +339,7 @@ namespace ADODB
                     return;
                 }
             }
-            _position = step > 0 ? _rows.Rows.Count : -1;
+            _position = _rows.Rows.Count;
         }
 
         private static bool Equal(object value, string text)

@@ -30,7 +30,7 @@ namespace DevExpress.Utils
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
+    public enum LookAndFeelStyle { UltraFlat, Skin }
 
     public class UserLookAndFeel
     {
@@ -74,9 +74,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public enum GridMultiSelectMode { RowSelect, CellSelect }
 
-    public enum ScrollStyleFlags { None, LiveVertScroll, LiveHorzScroll }
+    public enum ScrollStyleFlags { None }
 
-    public enum GridMenuType { User, Summary, Column, Group, Row }
+    public enum GridMenuType { Summary, Column, Group }
 
     public class GridOptionsView
     {
@@ -203,7 +203,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum MaskType { None, DateTime, DateTimeAdvancingCaret }
+    public enum MaskType { DateTimeAdvancingCaret }
 
     public class MaskProperties
     {
@@ -213,7 +213,7 @@ namespace DevExpress.XtraEditors.Mask
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat }
+    public enum BorderStyles { NoBorder }
 }
 
 namespace DevExpress.XtraEditors

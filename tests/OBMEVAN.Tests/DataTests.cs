@@ -10,6 +10,7 @@ using OBMEVAN.Data.IDAL;
 using OBMEVAN.Data.Model;
 using OBMEVAN.Host;
 using Xunit;
+using static OBMEVAN.Tests.DeviceTests;
 
 namespace OBMEVAN.Tests
 {
@@ -22,12 +23,11 @@ namespace OBMEVAN.Tests
         {
             DbHelperOleDb.connectionString = DbHelperOleDb.GenerateConnectionString(AccessFile, "pwd");
             File.Delete(AccessFile);
-            File.Delete(Path.Combine(Application.StartupPath, "ZKaccess.db"));
+            var sqlServer = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = DbHelperSQL.connectionString };
+            File.Delete(Path.Combine(Application.StartupPath, sqlServer["Database"] + ".db"));
             AppSite.Instance.DataType = data;
             return Program.Start(standalone);
         }
-
-        static T Service<T>(HostApplication app) => (T)app.GetService(typeof(T));
 
         static UserInfo User(string badge, string card = "") =>
             new UserInfo { BadgeNumber = badge, Name = "N" + badge, CardNo = card, PassWord = "1", Privilege = 0, AccStartDate = new DateTime(2024, 1, 1) };
@@ -46,7 +46,8 @@ namespace OBMEVAN.Tests
         [Fact]
         public void Personnel_AddFindUpdatePageAndDeleteWithCascade()
         {
-            var users = Service<IUserInfo>(Start());
+            var app = Start();
+            var users = Service<IUserInfo>(app);
             Assert.Equal(1, users.Add(User("7", "100")));
             Assert.Equal(2, users.Add(new List<UserInfo> { User("10"), User("9") }));
             Assert.True(users.ExistsBadgenumber("7"));
@@ -65,7 +66,7 @@ namespace OBMEVAN.Tests
             Assert.Equal(new[] { "10" }, page.Rows.Cast<DataRow>().Select(r => r["Badgenumber"].ToString()));
             Assert.Equal(3, users.GetRecordsCount(""));
 
-            DbHelperOleDb.ExecuteSql("insert into personnel_issuecard(UserID_id,cardno) values(" + id + ",'100')");
+            Assert.Equal(1, Service<IPersonnelIssuecard>(app).Add(new List<PersonnelIssuecard> { new PersonnelIssuecard { UserID_id = id, cardno = "100" } }));
             Assert.True(users.Delete(id));
             Assert.False(users.Exists(id));
             Assert.Equal(0, int.Parse(DbHelperOleDb.GetSingle("select count(*) from personnel_issuecard").ToString()));
@@ -292,11 +293,13 @@ namespace OBMEVAN.Tests
         }
 
         [Fact]
-        public void ConnectionStringChange_ReachesTheDataServices()
+        public void ConnectionStringChange_ReachesBothHelpers()
         {
             HostApplication app = Start();
             var users = Service<IUserInfo>(app);
+            var veins = Service<IFingerVein>(app);
             users.Add(User("1"));
+            veins.Add(new List<FingerVein> { new FingerVein { UserID = 1, FingerID = 1, Template = new byte[] { 1 } } });
             string other = Path.Combine(Application.StartupPath, "other.mdb");
             File.Delete(other);
             app.ConnectionString = DbHelperOleDb.GenerateConnectionString(other, "pwd");
@@ -304,6 +307,8 @@ namespace OBMEVAN.Tests
             Assert.False(users.ExistsBadgenumber("1"));
             users.Add(User("2"));
             Assert.Equal(1, users.GetRecordsCount(""));
+            veins.Add(new List<FingerVein> { new FingerVein { UserID = 2, FingerID = 1, Template = new byte[] { 2 } } });
+            Assert.Single(veins.GetList("").Tables[0].Rows);
             File.Delete(other);
         }
     }

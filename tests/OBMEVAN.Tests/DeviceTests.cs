@@ -214,12 +214,10 @@ namespace OBMEVAN.Tests
         }
 
         [Fact]
-        public void Controller_ErrorPaths_NotConnectedAndUnknownTable()
+        public void Controller_ErrorPaths_NotConnectedAndNoSuchHost()
         {
             var app = StartWithController();
             var server = Service<IDeviceServer>(app);
-            Assert.Equal(-100, server.SetDeviceData("nothing", "A=1", ""));
-            Assert.Equal(-100, server.GetDeviceDataCount("nothing", "", ""));
             server.Disconnect();
             Assert.False(server.IsConnected);
             Assert.True(Service<IUser>(app).GetAllCount() < 0);

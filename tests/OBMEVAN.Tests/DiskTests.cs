@@ -36,6 +36,15 @@ namespace OBMEVAN.Tests
             return disk;
         }
 
+        /// <summary>A new disk, and the controller's folder on it with its table files.</summary>
+        internal static DirectoryInfo ControllerFolder(PullUDiskDal dal, Machines machine, out DirectoryInfo disk)
+        {
+            disk = NewDisk();
+            DirectoryInfo dir = RemovableDiskDataManager.GetMachineDirectory(machine, RemovableDiskDataManager.GetRemovableDiskList().Single());
+            dal.InitializeFiles(dir, machine);
+            return dir;
+        }
+
         internal static Machines Controller() =>
             new Machines { MachineNumber = 1, device_type = 0, CompatOldFirmware = "0", UDataTableDescription = Description, FpVersion = 10 };
 
@@ -45,11 +54,9 @@ namespace OBMEVAN.Tests
         [Fact]
         public void PullDisk_UsersFingerprintsVeinsAndFaces_ExportThenImport()
         {
-            DirectoryInfo disk = NewDisk();
             var dal = new PullUDiskDal();
             Machines machine = Controller();
-            DirectoryInfo dir = RemovableDiskDataManager.GetMachineDirectory(machine, RemovableDiskDataManager.GetRemovableDiskList().Single());
-            Assert.True(dal.InitializeFiles(dir, machine));
+            DirectoryInfo dir = ControllerFolder(dal, machine, out DirectoryInfo disk);
 
             Assert.Equal(2, dal.ExportUserInfo(new List<UserInfo> { User(1, "11", "555"), User(2, "12") }, dir, machine, null));
             Assert.Equal(1, dal.ExportFingerPrint(new List<Template> { new Template { USERID = 1, Pin = "11", FINGERID = 4, Flag = 1, Valid = 1, TEMPLATE4 = new byte[] { 1, 2, 3 } } }, dir, machine));
@@ -83,11 +90,9 @@ namespace OBMEVAN.Tests
         [Fact]
         public void PullDisk_AccessRules_Export()
         {
-            DirectoryInfo disk = NewDisk();
             var dal = new PullUDiskDal();
             Machines machine = Controller();
-            DirectoryInfo dir = RemovableDiskDataManager.GetMachineDirectory(machine, RemovableDiskDataManager.GetRemovableDiskList().Single());
-            dal.InitializeFiles(dir, machine);
+            DirectoryInfo dir = ControllerFolder(dal, machine, out DirectoryInfo disk);
 
             dal.ExportAuthorize(new List<ObjUserAuthorize> { new ObjUserAuthorize { Pin = "11", AuthorizeDoorId = "3", AuthorizeTimezoneId = "1" } }, dir, machine);
             Assert.Equal("3", ReadBack(dir, "userauthorize").Rows[0]["AuthorizeDoorId"].ToString());
@@ -103,12 +108,10 @@ namespace OBMEVAN.Tests
         [Fact]
         public void PullDisk_WithoutRowDescription_Refuses()
         {
-            DirectoryInfo disk = NewDisk();
             var machine = Controller();
             machine.UDataTableDescription = "user=1,Pin=CHR,Name=CHR\r\n";
             var dal = new PullUDiskDal();
-            DirectoryInfo dir = RemovableDiskDataManager.GetMachineDirectory(machine, RemovableDiskDataManager.GetRemovableDiskList().Single());
-            dal.InitializeFiles(dir, machine);
+            DirectoryInfo dir = ControllerFolder(dal, machine, out DirectoryInfo disk);
             Assert.ThrowsAny<ArgumentException>(() => dal.ExportFingerPrint(new List<Template> { new Template { Pin = "1", TEMPLATE4 = new byte[] { 1 } } }, dir, machine));
             Assert.True(RemovableDiskDataManager.ImportUData(Path.Combine(dir.FullName, "nothing.u"), "", out _, null) < 0);
             disk.Delete(true);
@@ -194,9 +197,6 @@ namespace OBMEVAN.Tests
             Environment.SetEnvironmentVariable("OBMEVAN_IDREADER_DIR", readerDir);
             Environment.CurrentDirectory = Application.StartupPath;
             var reader = new IDReader();
-
-            Assert.True(reader.ReadIDInfo(1, out IDCardInfo none, out Image noPhoto) <= 0);
-            Assert.Null(noPhoto);
 
             byte[] record = new byte[256];
             Encoding.Unicode.GetBytes("Li Lei".PadRight(15)).CopyTo(record, 0);

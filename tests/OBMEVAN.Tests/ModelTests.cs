@@ -9,7 +9,7 @@ namespace OBMEVAN.Tests
     public class ModelTests
     {
         static Machines Controller(int type = 0, int doors = 4) =>
-            new Machines { DevSDKType = SDKType.ZKSDK, device_type = type, door_count = doors };
+            new Machines { device_type = type, door_count = doors };
 
         static Machines Standalone() =>
             new Machines { DevSDKType = SDKType.StandaloneSDK, device_type = 1000, door_count = 1 };

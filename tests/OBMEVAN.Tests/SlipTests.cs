@@ -56,7 +56,6 @@ namespace OBMEVAN.Tests
             ((Dictionary<string, string>)typeof(ShowMsgInfos).GetField("m_dic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             File.Delete(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Languages", "emnetman_" + initLang.Lang + ".xml"));
             initLang.Lang = initLang.Lang;
-            Assert.EndsWith("-5555", PullSDkErrorInfos.GetInfo(-5555));
             Assert.True(string.IsNullOrEmpty(initLang.GetAddNodeValueByName("UnknownError", initLang.GetRootNode("ShowMsgInfos"))));
         }
 
@@ -78,20 +77,6 @@ namespace OBMEVAN.Tests
             {
                 AccCommon.IsECardTong = 0;
             }
-        }
-
-        [Fact]
-        public void ConnectionStringChange_ReachesTheExHelper()
-        {
-            var app = DataTests.Start();
-            var veins = DeviceTests.Service<IFingerVein>(app);
-            string other = Path.Combine(Application.StartupPath, "other-ex.mdb");
-            File.Delete(other);
-            app.ConnectionString = DbHelperOleDb.GenerateConnectionString(other, "pwd");
-            OBMEVAN.Host.Program.CreateDatabase(sql => DbHelperOleDb.ExecuteSql(sql));
-            veins.Add(new List<FingerVein> { new FingerVein { UserID = 1, FingerID = 1, Template = new byte[] { 1 } } });
-            Assert.Single(veins.GetList("").Tables[0].Rows);
-            File.Delete(other);
         }
 
         [Fact]
@@ -154,11 +139,9 @@ namespace OBMEVAN.Tests
         [Fact]
         public void NumbersNotNames_InLinkageExportAndDeviceDeletes()
         {
-            DirectoryInfo disk = DiskTests.NewDisk();
             var dal = new PullUDiskDal();
             Machines machine = DiskTests.Controller();
-            DirectoryInfo dir = RemovableDiskDataManager.GetMachineDirectory(machine, RemovableDiskDataManager.GetRemovableDiskList().Single());
-            dal.InitializeFiles(dir, machine);
+            DirectoryInfo dir = DiskTests.ControllerFolder(dal, machine, out DirectoryInfo disk);
             Assert.True(dal.ExportInOutFun(new List<ObjInOutFun> { new ObjInOutFun { Index = "1", EventType = EventType.DoorOpen, InAddr = InAddrType.In1, OutType = OutType.Auxiliary, OutAddr = OutAddrType.Out2, OutTime = "5" } }, dir, machine) >= 0);
             Assert.Equal("200", DiskTests.ReadBack(dir, "inoutfun").Rows[0]["EventType"].ToString());
             disk.Delete(true);

@@ -29,8 +29,6 @@ namespace OBMEVAN.Data.Model.StdSDK
     {
         UserCnt = 2,
         FPCnt = 3,
-        OptLogCnt = 5,
-        UserFPCnt = 7,
         FaceCnt = 21,
         FPCapacity = 101,
         UserCapacity = 102

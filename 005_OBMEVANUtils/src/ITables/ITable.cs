@@ -12,6 +12,8 @@ namespace OBMEVAN.Utils.ITables
         public ITable()
         {
             Columns = new ITableColumnCollection(this);
+            CellHeight = 20;
+            CellBackColor = Color.White;
         }
 
         /// <summary>
@@ -22,12 +24,12 @@ namespace OBMEVAN.Utils.ITables
         /// <summary>
         /// 行高
         /// </summary>
-        public int CellHeight { get; set; } = 20;
+        public int CellHeight { get; set; }
 
         /// <summary>
         /// 单元格背景色
         /// </summary>
-        public Color CellBackColor { get; set; } = Color.White;
+        public Color CellBackColor { get; set; }
     }
 
     /// <summary>

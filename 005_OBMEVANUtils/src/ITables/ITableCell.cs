@@ -9,6 +9,13 @@ namespace OBMEVAN.Utils.ITables
     {
         private int _cellHeight;
 
+        public ITableCell()
+        {
+            Visible = true;
+            CellSpan = 1;
+            RowSpan = 1;
+        }
+
         /// <summary>
         /// 所在的表格, 由行添加单元格时设置
         /// </summary>
@@ -27,7 +34,7 @@ namespace OBMEVAN.Utils.ITables
 
         public Color BackColor { get; set; }
 
-        public bool Visible { get; set; } = true;
+        public bool Visible { get; set; }
 
         public int Width { get; set; }
 
@@ -36,12 +43,12 @@ namespace OBMEVAN.Utils.ITables
         /// <summary>
         /// 跨列数
         /// </summary>
-        public int CellSpan { get; set; } = 1;
+        public int CellSpan { get; set; }
 
         /// <summary>
         /// 跨行数
         /// </summary>
-        public int RowSpan { get; set; } = 1;
+        public int RowSpan { get; set; }
 
         /// <summary>
         /// 重绘所在的表格

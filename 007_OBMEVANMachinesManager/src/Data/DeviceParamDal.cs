@@ -850,8 +850,8 @@ namespace OBMEVAN.MachinesManager.Data
                             for (int i = 1; i < textList.Length; i++)
                             {
 
-                                // Each row must be exactly Name,Value with a non-empty value
-                                // to be applied.
+                                // Each row is split on tabs and commas, and applied when it
+                                // gives exactly a name and a non-empty value.
                                 string[] textStr = textList[i].Split(new char[] { '\t', ',' });
                             
                                 if (textStr != null)
