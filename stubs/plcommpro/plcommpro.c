@@ -420,6 +420,13 @@ int GetRTLog(intptr_t h, char *buffer, int size)
     return lines;
 }
 
+/* A parameter's value, or "" when it was never set. */
+static const char *param(device *d, const char *name)
+{
+    const char *v = kv_get(&d->params, name);
+    return v ? v : "";
+}
+
 /* Lists the controllers connected so far, "MAC=..,IP=..,NetMask=..,GATEIPAddress=..,SN=..,Device=..,Ver=..\r\n";
  * the buffer must hold 64 KiB. */
 int SearchDevice(const char *commType, const char *address, char *buffer)
@@ -430,15 +437,10 @@ int SearchDevice(const char *commType, const char *address, char *buffer)
     for (int i = 0; i < MAX_DEVICES; i++) {
         device *d = &devices[i];
         if (!d->used) continue;
-        const char *ip = kv_get(&d->params, "IPAddress");
         char line[512];
         snprintf(line, sizeof line, "MAC=%s,IP=%s,NetMask=%s,GATEIPAddress=%s,SN=%s,Device=%s,Ver=%s\r\n",
-                 kv_get(&d->params, "MAC") ? kv_get(&d->params, "MAC") : "", ip ? ip : d->address,
-                 kv_get(&d->params, "NetMask") ? kv_get(&d->params, "NetMask") : "",
-                 kv_get(&d->params, "GATEIPAddress") ? kv_get(&d->params, "GATEIPAddress") : "",
-                 kv_get(&d->params, "SerialNumber") ? kv_get(&d->params, "SerialNumber") : "",
-                 kv_get(&d->params, "DeviceName") ? kv_get(&d->params, "DeviceName") : "",
-                 kv_get(&d->params, "FirmVer") ? kv_get(&d->params, "FirmVer") : "");
+                 param(d, "MAC"), param(d, "IPAddress"), param(d, "NetMask"), param(d, "GATEIPAddress"),
+                 param(d, "SerialNumber"), param(d, "DeviceName"), param(d, "FirmVer"));
         if (append(buffer, 64 * 1024, &used, line)) return fail(-3);
         found++;
     }
