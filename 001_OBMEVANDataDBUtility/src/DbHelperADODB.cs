@@ -85,9 +85,9 @@ namespace OBMEVAN.Data.DBUtility
         /// <returns>返回受影响的行数</returns>
         public static int Execute(string strSql, CommandTypeEnum cmdType = CommandTypeEnum.adCmdText)
         {
-            // A single statement runs as a one-item batch, with the batch defaults for error
-            // handling and no transaction.
-            return Execute(new List<string>() { strSql }, true, false, cmdType);
+            // A single statement runs as a one-item batch that stops on error and uses no
+            // transaction.
+            return Execute(new List<string>() { strSql }, false, false, cmdType);
         }
         /// <summary>
         /// 	批量执行Sql语句，不产生记录集，失败抛出异常
