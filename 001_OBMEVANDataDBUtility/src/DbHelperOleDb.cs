@@ -586,9 +586,8 @@ namespace OBMEVAN.Data.DBUtility
                             }
 
                             int val = 0;
-                            // An error from a plain statement does not reach the OleDbException
-                            // handler. The item counts as 0 rows, and the batch goes on unless the
-                            // item is an ExcuteEffectRows one.
+                            // An error from a plain statement is rethrown, so the whole batch
+                            // rolls back.
                             try
                             {
                                 val = cmd.ExecuteNonQuery();
@@ -600,7 +599,7 @@ namespace OBMEVAN.Data.DBUtility
                             }
                             catch
                             {
-
+                                throw;
                             }
                             affectrows += val;
                             // An ExcuteEffectRows item that touches no rows rolls back everything
