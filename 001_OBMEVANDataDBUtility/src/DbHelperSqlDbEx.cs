@@ -63,9 +63,12 @@ namespace OBMEVAN.Data.DBUtility
             if (m_connection != null)
             {
                 // Calling Open repeatedly is harmless. The connection is opened only while m_iOpen
-                // is false and it is not already open.
-                if (!m_iOpen && m_connection.State != ConnectionState.Open)
+                // is false or the connection has been closed or broken, and it is not already open.
+                if ((!m_iOpen || m_connection.State == ConnectionState.Closed || m_connection.State == ConnectionState.Broken)
+                    && m_connection.State != ConnectionState.Open)
                 {
+                    if (m_connection.State == ConnectionState.Broken)
+                        m_connection.Close();
                     m_connection.Open();
                     m_iOpen = true;
                 }
