@@ -417,9 +417,8 @@ namespace OBMEVAN.Data.Model
                 sbTemp.AppendFormat("ID={0}\tDevID=1\tName=DoorAutoMatch\tValue={1}#",
                                          door_no,
                                          1);
-                // The format has no {1} placeholder, so Value is always 0 and DoorInTimeAPB is
-                // ignored here.
-                sbTemp.AppendFormat("ID={0}\tDevID=1\tName=DoorInTimeAPB\tValue=0#",
+                // Value is taken from DoorInTimeAPB.
+                sbTemp.AppendFormat("ID={0}\tDevID=1\tName=DoorInTimeAPB\tValue={1}#",
                                          door_no,
                                          DoorInTimeAPB);
                 sbTemp.AppendFormat("ID={0}\tDevID=1\tName=DoorMultiCardInterTime\tValue={1}#",
