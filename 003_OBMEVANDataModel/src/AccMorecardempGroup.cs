@@ -253,7 +253,7 @@ namespace OBMEVAN.Data.Model
                         model.StdGroupVT = outintval;
                         break;
                     default:
-                        break;
+                        continue;
                 }
                 // The first bad numeric value ends the parse. After that, the return value
                 // reflects the last field handled, not whether every field was present.
