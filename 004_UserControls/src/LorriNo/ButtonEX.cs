@@ -27,9 +27,9 @@ using System.Windows.Forms;
         
         void ButtonEX_Paint(object sender, PaintEventArgs e)
         {
-            // The colours are captured on the first paint rather than in the constructor. Values
-            // the designer code assigns after construction are the ones put back when the button
-            // is enabled again.
+            // The colours are captured on the first paint (or first disable, if earlier) rather
+            // than in the constructor. Values the designer code assigns after construction are the
+            // ones put back when the button is enabled again.
             if(init)
             {
                 ForeBackUp = this.ForeColor;
@@ -50,12 +50,19 @@ using System.Windows.Forms;
         
         /// <summary>
         /// Disabling paints the text and flat border Silver. Enabling puts back the colours
-        /// captured at the first paint, not any colour assigned later.
+        /// captured at the first paint or first disable, whichever comes first, not any colour
+        /// assigned later.
         /// </summary>
         public void OnDisabled(object sender, EventArgs e)
         {
             if (!this.Enabled) 
             {
+                if (init)
+                {
+                    ForeBackUp = this.ForeColor;
+                    BorderBackup = this.FlatAppearance.BorderColor;
+                    init = false;
+                }
                 this.ForeColor = Color.Silver;
                 this.FlatAppearance.BorderColor = Color.Silver;
             }
