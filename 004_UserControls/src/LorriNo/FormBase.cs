@@ -60,7 +60,7 @@ namespace LorriNo
         /// <summary>
         /// 显示增加边框
         /// </summary>
-        [DefaultValue(true), Browsable(true)]
+        [DefaultValue(false), Browsable(true)]
         public bool ShowCustomSizeBorder
         {
             // It reports true only while the form is borderless. Setting it changes no window
@@ -105,6 +105,8 @@ namespace LorriNo
                 switch (value)
                 {
                     case FormWindowState.Maximized:
+                        if (base.WindowState == FormWindowState.Minimized)
+                            base.WindowState = FormWindowState.Normal;
                         SuspendLayout();
                         // The normal bounds are saved before maximizing so Normal can put them
                         // back. The primary screen's work area is used whichever screen holds the
@@ -119,9 +121,14 @@ namespace LorriNo
                         _WindowStateBeforMinimize = value;
                         break;
                     case FormWindowState.Normal:
+                        if (base.WindowState == FormWindowState.Minimized)
+                            base.WindowState = FormWindowState.Normal;
                         SuspendLayout();
-                        Size = NormalSize;
-                        Location = NormalLocation;
+                        if (!NormalSize.IsEmpty)
+                        {
+                            Size = NormalSize;
+                            Location = NormalLocation;
+                        }
                         ResumeLayout();
                         _WindowStateBeforMinimize = value;
                         break;
