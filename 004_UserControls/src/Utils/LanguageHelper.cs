@@ -30,13 +30,16 @@ namespace Utils
                     m_lang = ConfigurationManager.AppSettings["Language"];
 
                     // When the setting is missing or empty, the language falls back to "en" and is
-                    // written back to the exe config. The indexer assumes a "Language" entry
-                    // already exists. With no entry it returns null and the assignment throws.
+                    // written back to the exe config. The indexer returns null when there is no
+                    // "Language" entry, so the entry is added in that case.
                     if (string.IsNullOrEmpty(m_lang))
                     {
                         m_lang = "en";
                         Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                        cfa.AppSettings.Settings["Language"].Value = m_lang;
+                        if (cfa.AppSettings.Settings["Language"] == null)
+                            cfa.AppSettings.Settings.Add("Language", m_lang);
+                        else
+                            cfa.AppSettings.Settings["Language"].Value = m_lang;
                         cfa.Save(ConfigurationSaveMode.Modified);
                         // RefreshSection makes later reads of AppSettings see the saved value
                         // instead of the cached one.
@@ -53,7 +56,10 @@ namespace Utils
             {
                 m_lang = value;
                 Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                config.AppSettings.Settings["Language"].Value = m_lang;
+                if (config.AppSettings.Settings["Language"] == null)
+                    config.AppSettings.Settings.Add("Language", m_lang);
+                else
+                    config.AppSettings.Settings["Language"].Value = m_lang;
                 config.Save(ConfigurationSaveMode.Modified);
                 ConfigurationManager.RefreshSection("AppSettings");
                 Load(m_lang); //加载
