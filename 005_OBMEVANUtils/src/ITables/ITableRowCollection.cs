@@ -270,6 +270,15 @@ namespace OBMEVAN.Utils.ITables
                 // The row's cells are cleared before the row leaves the list.
                 row.Clear();
                 _rows.RemoveAt(index);
+                if (row == _selectRow)
+                {
+                    _selectRow = null;
+                    _selectIndex = -1;
+                }
+                else if (index < _selectIndex)
+                {
+                    _selectIndex--;
+                }
             }
         }
         /// <summary>
@@ -308,6 +317,8 @@ namespace OBMEVAN.Utils.ITables
             // The list is emptied even when there is no table; rows are only cleared one by one
             // when a table exists.
             _rows.Clear();
+            _selectRow = null;
+            _selectIndex = -1;
         }
         /// <summary>
         /// 获取集合对象计数
