@@ -264,8 +264,9 @@ namespace OBMEVAN.MachinesManager.Data
 
                 try
                 {
-                    // If every pin was empty, this sends an empty condition, the same call shape
-                    // Delete() uses to clear the whole table.
+                    // If every pin was empty, nothing is sent and 0 is returned, since an empty
+                    // condition is the call shape Delete() uses to clear the whole table.
+                    if (sb.Length == 0) return 0;
                     return m_devServer.DeleteDeviceData(Tables.templatev10.ToString(), sb.ToString(), "");
                 }
                 catch
