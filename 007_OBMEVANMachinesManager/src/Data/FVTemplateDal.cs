@@ -213,9 +213,10 @@ namespace OBMEVAN.MachinesManager.Data
                 int lret = 0;
                 try
                 {
-                    // If every PIN2 is blank the request is empty, the same filter Delete() uses
-                    // to clear the table.
-                    lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
+                    // If every PIN2 is blank the request would be empty, the same filter Delete() uses
+                    // to clear the table, so nothing is sent.
+                    if (cmdtxtBuilder.Length > 0)
+                        lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
                 }
                 catch
                 {
