@@ -192,8 +192,8 @@ namespace OBMEVAN.MachinesManager.Data
         }
 
         /// <summary>
-        /// Blank and repeated Pins are skipped; if all are blank the request text is empty, which
-        /// is the same filter Delete() uses to clear the whole table.
+        /// Blank and repeated Pins are skipped; if all are blank nothing is sent to the device and
+        /// 0 is returned.
         /// </summary>
         public int Delete(List<ObjFaceTemp> list)
         {
@@ -214,7 +214,8 @@ namespace OBMEVAN.MachinesManager.Data
                 int lret = 0;
                 try
                 {
-                    lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
+                    if (cmdtxtBuilder.Length > 0)
+                        lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
                 }
                 catch
                 {
