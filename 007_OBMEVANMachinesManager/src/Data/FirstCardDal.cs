@@ -167,8 +167,7 @@ namespace OBMEVAN.MachinesManager.Data
         }
 
         /// <summary>
-        /// Pins are de-duplicated; if every Pin is blank the empty request equals the delete-all
-        /// filter.
+        /// Pins are de-duplicated; if every Pin is blank nothing is sent and 0 is returned.
         /// </summary>
         public int Delete(List<ObjFirstCard> list)
         {
@@ -187,6 +186,8 @@ namespace OBMEVAN.MachinesManager.Data
                     }
                 }
                 int lret = 0;
+                if (cmdtxtBuilder.Length == 0)
+                    return lret;
                 try
                 {
                     lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
