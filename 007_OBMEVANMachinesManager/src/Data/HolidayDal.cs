@@ -144,8 +144,8 @@ namespace OBMEVAN.MachinesManager.Data
         }
 
         /// <summary>
-        /// Blank values are skipped but duplicates are not removed; if all are blank the empty
-        /// request matches delete-all.
+        /// Blank values are skipped but duplicates are not removed; if all are blank nothing is
+        /// sent and 0 is returned.
         /// </summary>
         public int Delete(List<ObjHoliday> list)
         {
@@ -160,6 +160,10 @@ namespace OBMEVAN.MachinesManager.Data
                     {
                         cmdtxtBuilder.Append("Holiday=" + model.Holiday + "\r\n");
                     }
+                }
+                if (cmdtxtBuilder.Length == 0)
+                {
+                    return 0;
                 }
                 int lret = 0;
                 try
