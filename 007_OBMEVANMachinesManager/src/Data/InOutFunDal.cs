@@ -154,8 +154,8 @@ namespace OBMEVAN.MachinesManager.Data
         }
 
         /// <summary>
-        /// Blank indexes are skipped and duplicates kept; an all-blank list produces an empty
-        /// request, which is the same filter Delete() uses to clear the table.
+        /// Blank indexes are skipped and duplicates kept; an all-blank list sends no request and
+        /// returns 0.
         /// </summary>
         public int Delete(List<ObjInOutFun> list)
         {
@@ -170,6 +170,10 @@ namespace OBMEVAN.MachinesManager.Data
                     {
                         cmdtxtBuilder.Append("Index=" + model.Index + "\r\n");
                     }
+                }
+                if (cmdtxtBuilder.Length == 0)
+                {
+                    return 0;
                 }
                 int lret = 0;
                 try
