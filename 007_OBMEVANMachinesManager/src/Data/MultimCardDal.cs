@@ -261,12 +261,13 @@ namespace OBMEVAN.MachinesManager.Data
                 for (int i = 0; i < list.Count; i++)
                 {
                     model = list[i];
-                    // Entries with an empty Index are skipped. If every entry is skipped, an empty
-                    // condition is sent, and Delete() uses that same empty condition to clear the
-                    // whole table.
+                    // Entries with an empty Index are skipped. If every entry is skipped, nothing
+                    // is sent, since Delete() uses an empty condition to clear the whole table.
                     if (!string.IsNullOrEmpty(model.Index))
                         sb.Append("Index=" + model.Index + "\r\n");
                 }
+                if (sb.Length == 0)
+                    return 0;
                 try
                 {
                     iRet = m_devServer.DeleteDeviceData(tableName, sb.ToString(), "");
