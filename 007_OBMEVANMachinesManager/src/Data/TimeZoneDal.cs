@@ -279,12 +279,13 @@ namespace OBMEVAN.MachinesManager.Data
                 for (int i = 0; i < list.Count; i++)
                 {
                     model = list[i];
-                    // Entries with an empty TimezoneId are skipped. If all are skipped, an empty
-                    // condition is sent, and Delete() uses that same empty condition to clear the
-                    // whole table.
+                    // Entries with an empty TimezoneId are skipped. If all are skipped, nothing
+                    // is sent to the device and 0 is returned.
                     if (!string.IsNullOrEmpty(model.TimezoneId))
                         sb.Append("TimezoneId=" + model.TimezoneId + "\r\n");
                 }
+                if (sb.Length == 0)
+                    return 0;
                 try
                 {
                     iRet = m_devServer.DeleteDeviceData(tableName, sb.ToString(), "");
