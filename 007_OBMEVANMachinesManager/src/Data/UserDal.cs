@@ -40,7 +40,7 @@ namespace OBMEVAN.MachinesManager.Data
             builer.Append("Password=" + model.Password + "\t");
             builer.Append("Group=" + model.Group + "\t");
             // Privilege is written only for these types, plus the raw type 1000. The list overload
-            // below does not include 1000.
+            // below uses the same types.
             if (m_devServer.DevInfo.device_type == (int)EmLiveType.C3 || m_devServer.DevInfo.device_type == (int)EmLiveType.PullSDK_NEW8 ||
                 m_devServer.DevInfo.device_type == (int)EmLiveType.OnlyFace || m_devServer.DevInfo.device_type == (int)EmLiveType.FACE_MVP || m_devServer.DevInfo.device_type == 1000)
                 builer.Append("Privilege=" + model.Privilege + "\t");
@@ -84,7 +84,7 @@ namespace OBMEVAN.MachinesManager.Data
                         bd.Append("Name=" + obj.Name + "\t");
 
                     if (m_devServer.DevInfo.device_type == (int)EmLiveType.C3 || m_devServer.DevInfo.device_type == (int)EmLiveType.PullSDK_NEW8 ||
-                        m_devServer.DevInfo.device_type == (int)EmLiveType.OnlyFace || m_devServer.DevInfo.device_type == (int)EmLiveType.FACE_MVP)
+                        m_devServer.DevInfo.device_type == (int)EmLiveType.OnlyFace || m_devServer.DevInfo.device_type == (int)EmLiveType.FACE_MVP || m_devServer.DevInfo.device_type == 1000)
                         bd.Append("Privilege=" + obj.Privilege + "\t");
                     bd.Append("Pin=" + obj.Pin + "\r\n");
                     if (i > 0)
