@@ -86,6 +86,10 @@ namespace OBMEVAN.MachinesManager
 			{
 				// Unicode here is UTF-16, two bytes per character, so the 30-byte field holds up
 				// to 15 characters; Trim drops surrounding spaces only, not NUL characters.
+				if (this._Name == null)
+				{
+					return "";
+				}
 				return Encoding.Unicode.GetString(this._Name).Trim();
 			}
 		}
@@ -97,6 +101,10 @@ namespace OBMEVAN.MachinesManager
 		{
 			get
 			{
+				if (this._Gender == null)
+				{
+					return "";
+				}
 				return Encoding.Unicode.GetString(this._Gender).Trim();
 			}
 		}
@@ -110,6 +118,10 @@ namespace OBMEVAN.MachinesManager
 			{
 				// The 4-byte field decodes to a 2-character code such as "01", which is then
 				// mapped to a name; an unmapped code comes back as a "未知民族代号" message.
+				if (this._MinZu == null)
+				{
+					return "";
+				}
 				return IDReader.GetMinZuText(Encoding.Unicode.GetString(this._MinZu)).Trim();
 			}
 		}
@@ -122,6 +134,10 @@ namespace OBMEVAN.MachinesManager
 			get
 			{
 				// 16 bytes decode to 8 characters, e.g. "19800102".
+				if (this._BirthDate == null)
+				{
+					return "";
+				}
 				string dt = Encoding.Unicode.GetString(this._BirthDate);
 				if (dt.Length >= 8)
 				{
@@ -549,7 +565,10 @@ namespace OBMEVAN.MachinesManager
 								fs.Read(inBuf, 0, inBuf.Length);
 								fs.Close();
 								MemoryStream ms = new MemoryStream(inBuf);
-								img = Image.FromStream(ms);
+								using (Image tmpImg = Image.FromStream(ms))
+								{
+									img = new Bitmap(tmpImg);
+								}
 								ms.Close();
 							}
 							else
