@@ -3150,7 +3150,7 @@ namespace OBMEVAN.MachinesManager
                                     }
                                     break;
                                 case "port":
-                                    if (model.Port == 0 || string.IsNullOrWhiteSpace(model.Port.ToString()))
+                                    if ((model.Port == 0 || string.IsNullOrWhiteSpace(model.Port.ToString())) && !string.IsNullOrEmpty(value))
                                     {
                                         model.Port = Convert.ToInt32(value);
                                     }
