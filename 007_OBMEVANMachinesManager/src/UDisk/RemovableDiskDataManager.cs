@@ -821,10 +821,9 @@ namespace OBMEVAN.MachinesManager.UDisk
                                     fileFlag = descDic.ContainsKey("ssrface7") ? descDic["ssrface7"] : "";
                                     break;
                                 case DiskDataType.FingerVein_Std:
-                                    // This looks for a file named exactly "veintemplate" with no
-                                    // extension. Enum values not listed here leave fileFlag empty
-                                    // and are skipped.
-                                    fi = GetFileInDir("veintemplate", machDir);
+                                    // This looks for the file "veintemplate.u". Enum values not
+                                    // listed here leave fileFlag empty and are skipped.
+                                    fi = GetFileInDir("veintemplate.u", machDir);
                                     fileFlag = descDic.ContainsKey("veintemplate") ? descDic["veintemplate"] : "";
                                     break;
                             }
