@@ -673,7 +673,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                         tmpTemplate10.FingerID = (byte)(tmpTemplate.TemplateNO | (tmpTemplate.IsDuress == "1" ? 0x10 : 0x00));
                         tmpTemplate10.PIN = (ushort)tmpTemplate.UserID;
                         tmpTemplate10.Template = Convert.FromBase64String(tmpTemplate.TemplateData);
-                        tmpTemplate10.Valid = (byte)Convert.ToInt32(tmpTemplate.IsDuress);
+                        tmpTemplate10.Valid = (byte)(tmpTemplate.ValidFlag == "0" ? 0 : 1);
                         t += tmpTemplate10.Size;
                         bytes = tmpTemplate10.ToByteArray();
                         bytesTemp.Add(bytes);
@@ -705,7 +705,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                         tmpTemp.PIN = (ushort)tmpTemplate.UserID;
                         tmpTemp.Template = Convert.FromBase64String(tmpTemplate.TemplateData);
                         tmpTemp.Size = (ushort)tmpTemp.Template.Length;
-                        tmpTemp.Valid = (byte)Convert.ToInt32(tmpTemplate.IsDuress);
+                        tmpTemp.Valid = (byte)(tmpTemplate.ValidFlag == "0" ? 0 : 1);
                         lstTemp.Add(tmpTemp);
                     }
                 }
