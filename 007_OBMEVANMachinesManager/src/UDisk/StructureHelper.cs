@@ -22,7 +22,7 @@ namespace OBMEVAN.MachinesManager.UDisk
             // Size must not exceed Marshal.SizeOf(T); a smaller size copies only the leading bytes
             // of the marshalled structure.
             int size = Size;
-            IntPtr buffer = Marshal.AllocHGlobal(size);
+            IntPtr buffer = Marshal.AllocHGlobal(Math.Max(size, Marshal.SizeOf(typeof(T))));
             // An embedded array holds its values and then zeros up to its declared length.
             object boxed = struc;
             foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
