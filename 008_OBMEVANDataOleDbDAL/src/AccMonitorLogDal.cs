@@ -504,17 +504,17 @@ namespace OBMEVAN.Data.OleDbDAL
 			{
 				strsql1.Append(" where " + strWhere);
 			}
-            strsql1.Append(" order by time desc  "); 
+            strsql1.Append(" order by time desc, id desc  "); 
             if (currentPage <= 1)
             {
                 strSql.AppendFormat("select top {0} * from  ",pageSize);
                 strSql.Append("(");
                 strSql.Append(strsql1.ToString());
-                strSql.Append(") order by time desc  ");
+                strSql.Append(") order by time desc, id desc  ");
             }
             else
             {
-                strSql.AppendFormat(" select top {0} * from ({1} ) where time <(select top 1 time  from (select top {2} * from ({3})) order by  time,id asc)", new object[] { pageSize, strsql1.ToString(), pageSize * (currentPage - 1), strsql1.ToString() });
+                strSql.AppendFormat(" select top {0} * from ({1} ) where id not in (select top {2} id from ({3})) order by time desc, id desc", new object[] { pageSize, strsql1.ToString(), pageSize * (currentPage - 1), strsql1.ToString() });
             }
 			return  DbHelperOleDb.Query(strSql.ToString());
 		}
