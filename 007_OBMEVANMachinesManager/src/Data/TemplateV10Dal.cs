@@ -274,10 +274,12 @@ namespace OBMEVAN.MachinesManager.Data
                         exitsPrimary.Add(model.Pin);
                     }
                 }
+                // If every Pin is empty, nothing is sent, since Delete() uses an empty condition
+                // to clear the whole table.
+                if (sb.Length == 0)
+                    return 0;
                 try
                 {
-                    // If every Pin is empty, the condition is empty, and Delete() uses that same
-                    // empty condition to clear the whole table.
                     iRet = m_devServer.DeleteDeviceData(tableName, sb.ToString(), "");
                 }
                 catch
