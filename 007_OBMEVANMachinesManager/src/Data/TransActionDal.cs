@@ -231,9 +231,8 @@ namespace OBMEVAN.MachinesManager.Data
                 for (int i = 0; i < list.Count; i++)
                 {
                     model = list[i];
-                    // Records with an empty Pin are skipped. If all are skipped, an empty
-                    // condition is sent, and Delete() uses that same empty condition to clear the
-                    // whole table.
+                    // Records with an empty Pin are skipped. If all are skipped, nothing is sent,
+                    // since Delete() uses an empty condition to clear the whole table.
                     if (!string.IsNullOrEmpty(model.Pin))
                     {
                         sb.Append("Cardno=" + model.Cardno + "\t");
@@ -245,6 +244,8 @@ namespace OBMEVAN.MachinesManager.Data
                         sb.Append("Verified=" + (int)model.Verified + "\r\n");
                     }
                 }
+                if (sb.Length == 0)
+                    return 0;
                 try
                 {
                     iRet = m_devServer.DeleteDeviceData(tableName, sb.ToString(), "");
