@@ -117,6 +117,8 @@ namespace OBMEVAN.Tests
             var log = Service<IAccMonitorLog>(Start());
             Assert.IsType<OBMEVAN.Data.OleDbDAL.AccMonitorLogDal>(log);
             MonitorLogJob(log);
+            Assert.Equal(1, log.Add(Event(2, "5")));
+            Assert.Equal(4, new[] { 1, 2 }.SelectMany(p => log.GetList_ByPage(2, p, "").Tables[0].Rows.Cast<DataRow>()).Select(r => r["pin"]).Distinct().Count());
         }
 
         [Fact]
@@ -284,6 +286,10 @@ namespace OBMEVAN.Tests
             };
             Assert.Equal(0, DbHelperOleDb.ExecuteMultiSql(noCount));
             Assert.False(DbHelperOleDb.Exists("select count(*) from departments"));
+            noCount[1] = new SqlStatement { CommandText = "insert into nothing values(1)" };
+            Assert.ThrowsAny<Exception>(() => DbHelperOleDb.ExecuteMultiSql(noCount));
+            Assert.False(DbHelperOleDb.Exists("select count(*) from departments"));
+            Assert.ThrowsAny<Exception>(() => DbHelperADODB.Execute("insert into nothing values(1)"));
 
             var sql = new List<string> { "insert into departments(DEPTNAME) values('B')", "insert into nothing values(1)" };
             Assert.ThrowsAny<Exception>(() => DbHelperADODB.Execute(sql, true, true));

@@ -69,6 +69,8 @@ namespace OBMEVAN.Tests
             var veins = Service<IFVTemplate>(app);
             veins.Add(new ObjFVTemplate { Pin2 = "1", FingerID = "2", Fv_ID_Index = "0", Size = "2", Duress = "0", UserCode = "1", Fv = "AQI=" });
             Assert.Equal(1, veins.GetAllCount());
+            Assert.Equal(0, veins.Delete(new List<ObjFVTemplate> { new ObjFVTemplate() }));
+            Assert.Equal(1, veins.GetAllCount());
 
             var faces = Service<IFaceTemp>(app);
             faces.Add(new List<ObjFaceTemp> { new ObjFaceTemp { Pin = "1", FaceID = 0, Size = 3, Valid = 1, Face = "AAEC" } });
@@ -121,6 +123,8 @@ namespace OBMEVAN.Tests
             Assert.Equal(2, all.Count);
             Assert.Equal(VerifiedType.Card, all.First(t => t.Pin == "1").Verified);
             Assert.Equal(1, log.GetAllCount("DoorID=2", ""));
+            Assert.Equal(0, log.Delete(new List<ObjTransAction> { new ObjTransAction() }));
+            Assert.Equal(2, log.GetAllCount());
             Assert.Equal(0, log.Delete());
             Assert.Equal(0, log.GetAllCount());
         }

@@ -138,6 +138,9 @@ namespace OBMEVAN.Tests
             dal.ImportFingerPrint(10, out List<Template> fps);
             Assert.Equal(new byte[] { 4, 5, 6 }, fps.Single().TEMPLATE4);
             Assert.Equal("1", fps[0].Pin);
+            dal.ExportFingerPrintTemplate(new List<BioTemplate> { new BioTemplate { UserID = 1, TemplateNO = 3, ValidFlag = "1", IsDuress = "0", TemplateData = Convert.ToBase64String(new byte[] { 4, 5, 6 }) } }, disk, tft);
+            dal.ImportFingerPrint(10, out fps);
+            Assert.Equal(1, fps.Single().Valid);
 
             dal.ExportFingerVein(new List<FingerVein> { new FingerVein { Pin = "21", FingerID = 1, Template = new byte[] { 7, 7 }, Size = 2 } }, disk, tft);
             dal.ImportFingerVein(out List<FingerVein> veins);

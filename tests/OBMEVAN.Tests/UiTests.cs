@@ -215,6 +215,14 @@ namespace OBMEVAN.Tests
             Assert.Equal(0, rows[0].RowIndex);
             Assert.Equal(25, rows[0].Y);
             Assert.Null(rows[5]);
+
+            rows.SelectIndex = 1;
+            rows.Remove(0);
+            Assert.Equal(0, rows.SelectIndex);
+            rows.Remove(0);
+            rows.Add();
+            rows.SelectIndex = 0;
+            Assert.Same(rows[0], selected);
         }
 
         [Fact]
