@@ -197,63 +197,63 @@ namespace LorriNo
 
         private void SetBorder()
         {
-            int intNewThreadProcID;
-            bool CLIPassed = false;
+            int style;
+            bool changed = false;
 
-            intNewThreadProcID = GetWindowLong(Handle, GWL_EXSTYLE);
+            style = GetWindowLong(Handle, GWL_EXSTYLE);
             // Only missing bits are added, and SetWindowLong is called only when something
             // changed.
-            if ((intNewThreadProcID & WS_EX_STATICEDGE) <= 0)
+            if ((style & WS_EX_STATICEDGE) <= 0)
             {
-                intNewThreadProcID |= WS_EX_STATICEDGE;
-                CLIPassed = true;
+                style |= WS_EX_STATICEDGE;
+                changed = true;
             }
-            if ((intNewThreadProcID & WS_SIZEBOX) <= 0)
+            if ((style & WS_SIZEBOX) <= 0)
             {
-                intNewThreadProcID |= WS_SIZEBOX;
-                CLIPassed = true;
+                style |= WS_SIZEBOX;
+                changed = true;
             }
-            if (CLIPassed)
-                SetWindowLong(Handle, GWL_EXSTYLE, intNewThreadProcID);
+            if (changed)
+                SetWindowLong(Handle, GWL_EXSTYLE, style);
 
-            CLIPassed = false;
-            intNewThreadProcID = GetWindowLong(this.Handle, GWL_STYLE);
-            if ((intNewThreadProcID & WS_SIZEBOX) <= 0)
+            changed = false;
+            style = GetWindowLong(this.Handle, GWL_STYLE);
+            if ((style & WS_SIZEBOX) <= 0)
             {
-                intNewThreadProcID |= WS_SIZEBOX;
-                CLIPassed = true;
+                style |= WS_SIZEBOX;
+                changed = true;
             }
-            if (CLIPassed)
-                SetWindowLong(Handle, GWL_STYLE, intNewThreadProcID);
+            if (changed)
+                SetWindowLong(Handle, GWL_STYLE, style);
         }
         private void NoBorder()
         {
-            int intNewThreadProcID;
-            bool CLIPassed = false;
+            int style;
+            bool changed = false;
 
-            intNewThreadProcID = GetWindowLong(Handle, GWL_EXSTYLE);
-            if ((intNewThreadProcID & WS_EX_STATICEDGE) > 0)
+            style = GetWindowLong(Handle, GWL_EXSTYLE);
+            if ((style & WS_EX_STATICEDGE) > 0)
             {
-                intNewThreadProcID &= (~WS_EX_STATICEDGE);
-                CLIPassed = true;
+                style &= (~WS_EX_STATICEDGE);
+                changed = true;
             }
-            if ((intNewThreadProcID & WS_SIZEBOX) > 0)
+            if ((style & WS_SIZEBOX) > 0)
             {
-                intNewThreadProcID &= (~WS_SIZEBOX);
-                CLIPassed = true;
+                style &= (~WS_SIZEBOX);
+                changed = true;
             }
-            if (CLIPassed)
-                SetWindowLong(Handle, GWL_EXSTYLE, intNewThreadProcID);
+            if (changed)
+                SetWindowLong(Handle, GWL_EXSTYLE, style);
 
-            CLIPassed = false;
-            intNewThreadProcID = GetWindowLong(Handle, GWL_STYLE);
-            if ((intNewThreadProcID & WS_SIZEBOX) > 0)
+            changed = false;
+            style = GetWindowLong(Handle, GWL_STYLE);
+            if ((style & WS_SIZEBOX) > 0)
             {
-                intNewThreadProcID &= (~WS_SIZEBOX);
-                CLIPassed = true;
+                style &= (~WS_SIZEBOX);
+                changed = true;
             }
-            if (CLIPassed)
-                SetWindowLong(Handle, GWL_STYLE, intNewThreadProcID);
+            if (changed)
+                SetWindowLong(Handle, GWL_STYLE, style);
         }
 
         protected override void WndProc(ref Message m)
@@ -316,7 +316,6 @@ namespace LorriNo
         {
             base.OnLoad(e);
             int WS_SYSMENU = 0x00080000;
-            int WS_EX_STATICEDGE = 0x00020000;
             int iStyle = GetWindowLong(new HandleRef(this, this.Handle), GWL_STYLE);
             SetWindowLong(new HandleRef(this, this.Handle), GWL_STYLE, iStyle | WS_SYSMENU | WS_EX_STATICEDGE);
         }
