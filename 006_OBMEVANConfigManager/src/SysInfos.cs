@@ -210,7 +210,7 @@ namespace OBMEVAN.ConfigManager
         {
             // Returns the module's level as one digit: the user named "admin", or an empty
             // UserPermission, gets 3; a null user, an unknown module or a string too short gets 0.
-            if ((object)SysInfos.SysUserInfo != null)
+            if (SysInfos.SysUserInfo != null)
             {
                 if (SysInfos.SysUserInfo.username == "admin")
                 {
