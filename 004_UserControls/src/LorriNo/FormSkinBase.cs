@@ -161,7 +161,7 @@ namespace LorriNo
             }
             set
             {
-                if (base.WindowState == value) return; ;
+                if (base.WindowState == value) return;
                 if (Environment.OSVersion.Version.Major >= 6)
                     base.WindowState = value;
                 else//this method call when form loading and assign the window state

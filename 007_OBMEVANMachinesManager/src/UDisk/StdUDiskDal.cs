@@ -439,7 +439,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                 Contents = Content.Split("\t".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 if (Contents.Length >= 6)
                 {
-                    tmpTransAction = new ObjTransAction(); ;
+                    tmpTransAction = new ObjTransAction();
                     tmpTransAction.Pin = Contents[0].Trim();
                     tmpTransAction.Time_second = Contents[1].Trim();
                     tmpTransAction.InOutState = Contents[3].Trim();
@@ -632,7 +632,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                     if (tmpTemplate.TEMPLATE3 != null)
                     {
                         Template9 tmpTemp;
-                        tmpTemp = new Template9(); ;
+                        tmpTemp = new Template9();
                         tmpTemp.FingerID = (byte)(tmpTemplate.FINGERID | (tmpTemplate.Flag == 3 ? 0x10 : 0x00));
                         tmpTemp.PIN = (ushort)tmpTemplate.USERID;
                         tmpTemp.Template = tmpTemplate.TEMPLATE3;
@@ -700,7 +700,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                     if (tmpTemplate.TemplateData != null)
                     {
                         Template9 tmpTemp;
-                        tmpTemp = new Template9(); ;
+                        tmpTemp = new Template9();
                         tmpTemp.FingerID = (byte)(tmpTemplate.TemplateNO | (tmpTemplate.IsDuress == "1" ? 0x10 : 0x00));
                         tmpTemp.PIN = (ushort)tmpTemplate.UserID;
                         tmpTemp.Template = Convert.FromBase64String(tmpTemplate.TemplateData);
@@ -729,7 +729,7 @@ namespace OBMEVAN.MachinesManager.UDisk
             int pin;
             FingerVein tmpTemplate;
             OBMEVAN.Data.Model.StdUDiskModel.FingerVein tmpTemp;
-            List<OBMEVAN.Data.Model.StdUDiskModel.FingerVein> fingers = new List<OBMEVAN.Data.Model.StdUDiskModel.FingerVein>(); ;
+            List<OBMEVAN.Data.Model.StdUDiskModel.FingerVein> fingers = new List<OBMEVAN.Data.Model.StdUDiskModel.FingerVein>();
             List<string> allPin = new List<string>();
             for (int i = 0; i < lstFVTemplate.Count; i++)
             {
