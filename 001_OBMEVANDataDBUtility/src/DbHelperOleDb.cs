@@ -586,8 +586,8 @@ namespace OBMEVAN.Data.DBUtility
                             }
 
                             int val = 0;
-                            // An error from a plain statement is rethrown, so the whole batch
-                            // rolls back.
+                            // An error from a plain statement leaves the batch, so the whole
+                            // batch rolls back.
                             try
                             {
                                 val = cmd.ExecuteNonQuery();
@@ -596,10 +596,6 @@ namespace OBMEVAN.Data.DBUtility
                             {
                                 if (ex.ErrorCode == -2146232060)
                                     continue;
-                            }
-                            catch
-                            {
-                                throw;
                             }
                             affectrows += val;
                             // An ExcuteEffectRows item that touches no rows rolls back everything
