@@ -102,11 +102,12 @@ namespace LorriNo
                     base.WindowState = value;
                     return;
                 }
+                // Leaving Minimized for Maximized or Normal restores the window first.
+                if (value != FormWindowState.Minimized && base.WindowState == FormWindowState.Minimized)
+                    base.WindowState = FormWindowState.Normal;
                 switch (value)
                 {
                     case FormWindowState.Maximized:
-                        if (base.WindowState == FormWindowState.Minimized)
-                            base.WindowState = FormWindowState.Normal;
                         SuspendLayout();
                         // The normal bounds are saved before maximizing so Normal can put them
                         // back. The primary screen's work area is used whichever screen holds the
@@ -121,8 +122,6 @@ namespace LorriNo
                         _WindowStateBeforMinimize = value;
                         break;
                     case FormWindowState.Normal:
-                        if (base.WindowState == FormWindowState.Minimized)
-                            base.WindowState = FormWindowState.Normal;
                         SuspendLayout();
                         if (!NormalSize.IsEmpty)
                         {
