@@ -57,12 +57,8 @@ using System.Windows.Forms;
         {
             if (!this.Enabled) 
             {
-                if (init)
-                {
-                    ForeBackUp = this.ForeColor;
-                    BorderBackup = this.FlatAppearance.BorderColor;
-                    init = false;
-                }
+                // A button disabled before its first paint captures its colours here.
+                ButtonEX_Paint(this, null);
                 this.ForeColor = Color.Silver;
                 this.FlatAppearance.BorderColor = Color.Silver;
             }
