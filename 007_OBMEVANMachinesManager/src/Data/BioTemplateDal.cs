@@ -262,11 +262,12 @@ namespace OBMEVAN.MachinesManager.Data
                     }
                 }
 
+                // If every pin was empty, nothing is sent and 0 is returned, since an empty
+                // condition is the call shape Delete() uses to clear the whole table.
+                if (sb.Length == 0)
+                    return 0;
                 try
                 {
-                    // If every pin was empty, nothing is sent and 0 is returned, since an empty
-                    // condition is the call shape Delete() uses to clear the whole table.
-                    if (sb.Length == 0) return 0;
                     return m_devServer.DeleteDeviceData(Tables.templatev10.ToString(), sb.ToString(), "");
                 }
                 catch

@@ -210,13 +210,14 @@ namespace OBMEVAN.MachinesManager.Data
                         lstPin2.Add(model.Pin2);
                     }
                 }
+                // If every PIN2 is blank the request would be empty, the same filter Delete() uses
+                // to clear the table, so nothing is sent.
+                if (cmdtxtBuilder.Length == 0)
+                    return 0;
                 int lret = 0;
                 try
                 {
-                    // If every PIN2 is blank the request would be empty, the same filter Delete() uses
-                    // to clear the table, so nothing is sent.
-                    if (cmdtxtBuilder.Length > 0)
-                        lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
+                    lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
                 }
                 catch
                 {

@@ -211,11 +211,12 @@ namespace OBMEVAN.MachinesManager.Data
                         lstPin.Add(model.Pin);
                     }
                 }
+                if (cmdtxtBuilder.Length == 0)
+                    return 0;
                 int lret = 0;
                 try
                 {
-                    if (cmdtxtBuilder.Length > 0)
-                        lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
+                    lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");
                 }
                 catch
                 {

@@ -185,9 +185,9 @@ namespace OBMEVAN.MachinesManager.Data
                         lstPin.Add(model.Pin);
                     }
                 }
-                int lret = 0;
                 if (cmdtxtBuilder.Length == 0)
-                    return lret;
+                    return 0;
+                int lret = 0;
                 try
                 {
                     lret = this.m_devServer.DeleteDeviceData(tableName, cmdtxtBuilder.ToString(), "");

@@ -172,9 +172,7 @@ namespace OBMEVAN.MachinesManager.Data
                     }
                 }
                 if (cmdtxtBuilder.Length == 0)
-                {
                     return 0;
-                }
                 int lret = 0;
                 try
                 {
