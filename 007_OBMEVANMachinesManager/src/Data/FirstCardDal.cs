@@ -149,9 +149,10 @@ namespace OBMEVAN.MachinesManager.Data
             if (model != null)
             {
                 StringBuilder cmdtext = new StringBuilder();
-                // Deletes by Pin alone, so every rule for that Pin goes, whatever the door or time
-                // zone.
-                cmdtext.Append("Pin=" + model.Pin);
+                // One rule is the Pin on one door in one time zone; the list delete goes by Pin.
+                cmdtext.Append("DoorID=" + model.DoorID + "\t");
+                cmdtext.Append("Pin=" + model.Pin + "\t");
+                cmdtext.Append("TimezoneID=" + model.TimezoneID);
                 int lret = 0;
                 try
                 {
