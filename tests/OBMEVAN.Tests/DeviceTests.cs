@@ -144,6 +144,7 @@ namespace OBMEVAN.Tests
             var door = new ObjDoorInfo(DoorType.LockDoor2) { DoorForcePassWord = "123", DoorDrivertime = 6, DoorDetectortime = 20, DoorValidTZ = 1 };
             Assert.True(param.SetDoorParam(door, Service<IDeviceServer>(app).DevInfo) >= 0);
             var back = new ObjDoorInfo(DoorType.LockDoor2);
+            Assert.Equal(1, param.getVife(back));
             Assert.True(param.GetDoorInfo(back) >= 0);
             Assert.Equal("123", back.DoorForcePassWord);
             Assert.Equal(6, back.DoorDrivertime);

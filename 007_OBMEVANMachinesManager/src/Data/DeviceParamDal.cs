@@ -978,9 +978,9 @@ namespace OBMEVAN.MachinesManager.Data
 
 
 
-                // Only the first row is read. If the reply has no data row, indexing textArr[1]
-                // throws.
-                model.DoorVerifyType = Convert.ToInt16( textArr[1]);
+                // Only the first row is read. A reply with no data row leaves DoorVerifyType as it is.
+                if (textArr.Length > 1)
+                    model.DoorVerifyType = Convert.ToInt16( textArr[1]);
 
               
 
