@@ -3298,11 +3298,10 @@ namespace OBMEVAN.ConfigManager
                     {
                         fs = System.IO.File.Open(files[i].FullName, System.IO.FileMode.Open);
                         sr = new System.IO.StreamReader(fs);
-                        // Spaces and CRLF line breaks are removed before scanning, so a call
-                        // written as ShowMsgInfos.GetInfo( "key" , "text" ) is matched by the
-                        // compact head pattern. As a result, any default text that has spaces
-                        // comes back with them removed.
-                        string tempStr = sr.ReadToEnd().Replace(" ", "").Replace("\r\n", "");
+                        // CRLF line breaks are removed before scanning, and the `", "` between
+                        // the key and the text becomes `","`. Spaces inside the default text are
+                        // kept.
+                        string tempStr = sr.ReadToEnd().Replace("\", \"", "\",\"").Replace("\r\n", "");
                         index = tempStr.IndexOf(showInfoHead);
                         // The loop keeps going while index > 0, so a match at position 0 of a file
                         // is never processed. IndexOf returns -1 when nothing is found, which ends
@@ -3321,7 +3320,8 @@ namespace OBMEVAN.ConfigManager
                                 key = tempStr.Substring(index + showInfoHead.Length, nextIndex - index - showInfoHead.Length);
                                 // Skipping three characters steps over the closing quote, the
                                 // comma and the opening quote of the second argument. Because
-                                // spaces were removed above, `","` is exactly three characters.
+                                // the separator was made compact above, `","` is exactly three
+                                // characters.
                                 index = nextIndex + 3;
                                 nextIndex = tempStr.IndexOf(quoteTag2, index);
                                 if (index > 0 && nextIndex > 0)

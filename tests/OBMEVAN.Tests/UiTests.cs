@@ -108,6 +108,16 @@ namespace OBMEVAN.Tests
             Assert.Equal("Default text", ShowMsgInfos.GetInfo(key, "Other"));
             initLang.Lang = initLang.Lang;
             Assert.Equal("Default text", initLang.GetAddNodeValueByName(key, initLang.GetRootNode("ShowMsgInfos")));
+
+            string source = Path.Combine(Path.GetTempPath(), "obmevan-msgs");
+            Directory.CreateDirectory(source);
+            string fromInitLang = "TestKey" + Guid.NewGuid().ToString("N"), fromHelper = "TestKey" + Guid.NewGuid().ToString("N");
+            File.WriteAllText(Path.Combine(source, "Form.cs"), "class A { string a = ShowMsgInfos.GetInfo(\"" + fromInitLang + "\", \"Two words\"); }");
+            initLang.GenerateLanguageFile(new Type[0], Path.Combine(source, "x.sln"), out _);
+            Assert.Equal("Two words", ShowMsgInfos.GetInfo(fromInitLang, "Other"));
+            File.WriteAllText(Path.Combine(source, "Form.cs"), "class A { string b = ShowMsgInfos.GetInfo(\"" + fromHelper + "\", \"Three more words\"); }");
+            global::Utils.LanguageHelper.GenerateLanguageFile(new Type[0], Path.Combine(source, "x.sln"), out _);
+            Assert.Equal("Three more words", ShowMsgInfos.GetInfo(fromHelper, "Other"));
         }
 
         [Fact]

@@ -1417,10 +1417,10 @@ namespace Utils
 
                             string stKey;
                             string stValue;
-                            // Spaces and CRLF pairs are stripped first so that the fixed offsets
-                            // below line up. This also removes spaces inside the keys and default
-                            // texts, so both are collected without their spaces.
-                            string strextract = sr_Source.ReadToEnd().Replace(" ", "").Replace("\r\n", "");
+                            // CRLF pairs are stripped and the `", "` between the key and the text
+                            // becomes `","`, so that the fixed offsets below line up. Spaces inside
+                            // the default texts are kept.
+                            string strextract = sr_Source.ReadToEnd().Replace("\", \"", "\",\"").Replace("\r\n", "");
 
                             index = strextract.IndexOf(STR_SEARCH_PATTERN_CONTROL);
                             // The test is greater than zero, not zero or more, so a match at the
@@ -1439,8 +1439,8 @@ namespace Utils
                                     stKey = strextract.Substring(index + STR_SEARCH_PATTERN_CONTROL.Length, next_index - index - STR_SEARCH_PATTERN_CONTROL.Length);
 
                                     // Lands three characters past the closing quote of the key,
-                                    // which with spaces and line breaks stripped skips the quote,
-                                    // the comma and the opening quote of a second string argument.
+                                    // which skips the quote, the comma and the opening quote of a
+                                    // second string argument.
                                     // The two Length terms cancel out.
                                     index = next_index + STR_SEARCH_PATTERN_CONTROL.Length - STR_SEARCH_PATTERN_CONTROL.Length + 3;
 
