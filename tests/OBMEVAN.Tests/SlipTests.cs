@@ -95,10 +95,11 @@ namespace OBMEVAN.Tests
         public void StdDisk_BlackAndWhiteUserKeepsSmallTimeZoneIds()
         {
             DirectoryInfo disk = DiskTests.NewDisk();
-            var zones = new Dictionary<int, AccTimeseg> { { 1, new AccTimeseg { TimeZone1Id = 1, TimeZone2Id = 2, TimeZone3Id = 3 } } };
+            var zones = new Dictionary<int, AccTimeseg> { { 1, new AccTimeseg { TimeZone1Id = 1, TimeZone2Id = 2, TimeZone3Id = 4 } } };
             new StdUDiskDal().ExportUserInfo(new List<UserInfo> { new UserInfo { UserId = 1, BadgeNumber = "1", Name = "A" } }, disk, new Machines(), zones, false);
             UserBW user = StructureHelper.Bytes2StructList<UserBW>(File.ReadAllBytes(Path.Combine(disk.FullName, "user.dat"))).Single();
-            Assert.Equal((3 << 12) | (2 << 6) | 1, user.TimeZones);
+            Assert.Equal((4 << 12) | (2 << 6) | 1, user.TimeZones);
+            Assert.Equal(1, user.Group);
             disk.Delete(true);
         }
 

@@ -563,7 +563,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                         {
                             //分子数据到TimeZones
                             AccTimeseg tmpSeg = dicUserId_TimeSeg[tmpUserInfo.UserId];
-                            tmpUser.Group = (byte)((tmpSeg.TimeZone3Id & 0x0031));
+                            tmpUser.Group = (byte)((tmpSeg.TimeZone3Id & 0x0030) | tmpUser.Group);
                             tmpUser.TimeZones = (ushort)(((tmpSeg.TimeZone3Id << 12) & 0xF000) + ((tmpSeg.TimeZone2Id << 6) & 0x0FC0) + (tmpSeg.TimeZone1Id & 0x003F));
                         }
                         else
