@@ -175,6 +175,7 @@ namespace OBMEVAN.Tests
                 Assert.Equal(new DateTime(2024, 3, 20, 8, 15, 0), dtp.Value);
 
                 dtp.CalendarMode = CalendarType.Type_IR;
+                Assert.Equal(new DateTime(2024, 3, 20, 8, 15, 0), dtp.Value);
 
                 dtp.MaxDate = new DateTime(2024, 1, 1);
                 Assert.Equal(new DateTime(2024, 1, 1), dtp.Value);

@@ -155,8 +155,11 @@ namespace UserControls
 			get { return this.calendarMode; }
 			set
 			{
+				// The value is read in the old calendar and written back in the new one.
+				DateTime current = this.Value;
 				this.calendarMode = value;
                 this.SwichCalendar();
+				this.Value = current;
 			}
 		}
 
