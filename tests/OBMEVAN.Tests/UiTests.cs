@@ -156,6 +156,7 @@ namespace OBMEVAN.Tests
             Assert.True(CalendarTrans.HejriToChristian("1402-12-29", out DateTime back));
             Assert.Equal(new DateTime(2024, 3, 19), back);
             Assert.False(CalendarTrans.HejriToChristian("", out _));
+            Assert.False(CalendarTrans.HejriToChristian("1402-13-01", out _));
 
             CalendarTrans.ChristianToIslamic(2024, 1, 1, out y, out m, out d);
             Assert.Equal((1445, 6, 19), (y, m, d));

@@ -316,6 +316,7 @@ namespace Utils
             catch
             {
                 NewDate = DateTime.Now;
+                return false;
             }
 
             return true;
