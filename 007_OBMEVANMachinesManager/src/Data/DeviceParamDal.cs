@@ -978,7 +978,8 @@ namespace OBMEVAN.MachinesManager.Data
 
 
 
-                // Only the first row is read. A reply with no data row leaves DoorVerifyType as it is.
+                // Only the first row is read. A reply with no data row leaves DoorVerifyType as
+                // it is.
                 if (textArr.Length > 1)
                     model.DoorVerifyType = Convert.ToInt16( textArr[1]);
 
