@@ -98,6 +98,7 @@ namespace OBMEVAN.Tests
             var first = Service<IFirstCard>(app);
             first.Add(new ObjFirstCard { Pin = "1", DoorID = "1", TimezoneID = "2" });
             first.Add(new ObjFirstCard { Pin = "1", DoorID = "2", TimezoneID = "2" });
+            Assert.Equal(2, first.GetAllCount());
             Assert.Equal(0, first.Delete(new ObjFirstCard { Pin = "1", DoorID = "2", TimezoneID = "2" }));
             Assert.Equal("1", first.GetList(ref ret).Single().DoorID);
             Assert.Equal(0, first.Delete(new List<ObjFirstCard> { new ObjFirstCard { Pin = "1" } }));

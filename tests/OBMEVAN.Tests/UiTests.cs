@@ -118,6 +118,7 @@ namespace OBMEVAN.Tests
             File.WriteAllText(Path.Combine(source, "Form.cs"), "class A { string b = ShowMsgInfos.GetInfo(\"" + fromHelper + "\", \"Three more words\"); }");
             global::Utils.LanguageHelper.GenerateLanguageFile(new Type[0], Path.Combine(source, "x.sln"), out _);
             Assert.Equal("Three more words", ShowMsgInfos.GetInfo(fromHelper, "Other"));
+            Directory.Delete(source, true);
         }
 
         [Fact]
